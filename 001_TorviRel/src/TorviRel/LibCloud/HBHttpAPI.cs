@@ -13,6 +13,8 @@ namespace TorviRel.LibCloud
 {
     public class HBHttpAPI : IDisposable
     {
+        public enum HTTPMethod { HEAD, MKCOL, PUT, DELETE }
+
         protected HttpWebRequest httpWebRequest;
         protected String server;
         protected String basePath = "/";
@@ -322,7 +324,7 @@ namespace TorviRel.LibCloud
                     {
                         for (int i = 0; i < timeout; i += 50)
                         {
-                            if (socket.Connected) break;
+                            if (socket.Poll(0, SelectMode.SelectWrite)) break;
                             System.Threading.Thread.Sleep(50);
                         }
                     }

@@ -387,7 +387,7 @@ namespace TorviRel.LibCloud
 		public virtual HBResponse Delete(string remoteFilePath)
 		{
 			var url = getServerUrl(remoteFilePath, false);
-			var method = HBHttpAPI.HTTPMethod.DELETE;
+			var method = HBHttpAPI.HTTPMethod.DELETE.ToString();
 			var res = new HBResponse();
 			using (var response = syncHTTPRequest(url,
 			                                      method, null,
