@@ -93,7 +93,7 @@ namespace TorviRel.LibCommon
         public void SetScheme(string scheme)
         {
             UriBuilder ub = new UriBuilder(Server);
-            ub = new UriBuilder(scheme, ub.Host);
+            ub = new UriBuilder(scheme, ub.Host, ub.Uri.IsDefaultPort ? -1 : ub.Port);
             Server = ub.ToString();
         }
 

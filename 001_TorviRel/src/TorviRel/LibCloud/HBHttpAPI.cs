@@ -148,6 +148,8 @@ namespace TorviRel.LibCloud
             Int32 defaultPort = 0;
             if (uri.Scheme == Uri.UriSchemeHttps) { defaultPort = 443; }
             else if (uri.Scheme == Uri.UriSchemeHttp) { defaultPort = 80; }
+            // A port written in the address (host:port) is the one probed.
+            if (!uri.IsDefaultPort) { defaultPort = uri.Port; }
 
             // An explicit Port overrides the scheme default, matching the port that getServerUrl
             // puts into the address.
