@@ -1,0 +1,225 @@
+// Stand-in for Add-in Express (AddinExpress.MSO), not part of the product: the add-in module, its
+// ribbon and command-bar components and the host-application event components, with only the
+// members the add-ins call. The host (Host.cs) raises their events.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace AddinExpress.MSO
+{
+    public delegate void ADXEvents_EventHandler(object sender, EventArgs e);
+    public delegate void ADXSendMessage_EventHandler(object sender, ADXSendMessageEventArgs e);
+    public delegate void ADXRibbonBeforeCreate_EventHandler(object sender, string ribbonId);
+    public delegate void ADXRibbonOnAction_EventHandler(object sender, IRibbonControl control, bool pressed);
+    public delegate void ADXRibbonCommand_EventHandler(object sender, IRibbonControl control, bool pressed, ADXCancelEventArgs e);
+    public delegate void ADXClick_EventHandler(object sender);
+    public delegate void ADXHostBeforeSave_EventHandler(object sender, ADXHostBeforeSaveEventArgs e);
+    public delegate void ADXHostBeforeAction_EventHandler(object sender, ADXHostBeforeActionEventArgs e);
+    public delegate void ADXHostActiveObject_EventHandler(object sender, object hostObj);
+
+    [Flags]
+    public enum ADXRibbons { msrWordDocument = 1, msrExcelWorkbook = 2, msrPowerPointPresentation = 4, msrOutlookExplorer = 8, msrOutlookMailCompose = 16 }
+    [Flags]
+    public enum ADXOfficeHostApp { ohaWord = 1, ohaExcel = 2, ohaPowerPoint = 4, ohaOutlook = 8 }
+    public enum ADXRibbonXControlSize { RibbonControlSizeRegular, RibbonControlSizeLarge }
+    public enum ADXMsoButtonStyle { adxMsoButtonAutomatic, adxMsoButtonIcon, adxMsoButtonCaption, adxMsoButtonIconAndCaption }
+
+    public interface IRibbonControl
+    {
+        string Id { get; }
+        object Context { get; }
+    }
+
+    public class ADXSendMessageEventArgs : EventArgs
+    {
+        public ADXSendMessageEventArgs(int message, IntPtr wParam, IntPtr lParam) { Message = message; WParam = wParam; LParam = lParam; }
+        public int Message { get; private set; }
+        public IntPtr WParam { get; private set; }
+        public IntPtr LParam { get; private set; }
+    }
+
+    public class ADXCancelEventArgs : EventArgs
+    {
+        public bool Cancel { get; set; }
+    }
+
+    public class ADXHostBeforeActionEventArgs : ADXCancelEventArgs
+    {
+        public ADXHostBeforeActionEventArgs(object hostObject) { HostObject = hostObject; }
+        public object HostObject { get; private set; }
+    }
+
+    public class ADXHostBeforeSaveEventArgs : ADXHostBeforeActionEventArgs
+    {
+        public ADXHostBeforeSaveEventArgs(object hostObject, bool saveAsUI) : base(hostObject) { SaveAsUI = saveAsUI; }
+        public bool SaveAsUI { get; private set; }
+    }
+
+    /// <summary>A component of the module: it adds itself to the module's container.</summary>
+    public class ADXComponent : Component
+    {
+        public ADXComponent() { }
+        public ADXComponent(IContainer container) { container.Add(this); }
+    }
+
+    public class ADXAddinModule : Component
+    {
+        private static ADXAddinModule currentInstance;
+
+        public ADXAddinModule()
+        {
+            currentInstance = this;
+        }
+
+        public static ADXAddinModule CurrentInstance { get { return currentInstance; } }
+
+        public string AddinName { get; set; }
+        public object HostApplication { get; set; }
+        public ADXOfficeHostApp SupportedApps { get; set; }
+
+        /// <summary>Set by the host: runs an action on the host's UI thread later.</summary>
+        public Action<Action> PostToHost;
+
+        public event ADXEvents_EventHandler AddinInitialize;
+        public event ADXEvents_EventHandler AddinStartupComplete;
+        public event ADXEvents_EventHandler AddinBeginShutdown;
+        public event ADXEvents_EventHandler AddinFinalize;
+        public event ADXSendMessage_EventHandler OnSendMessage;
+        public event EventHandler OnUnregister;
+        public event ADXRibbonBeforeCreate_EventHandler OnRibbonBeforeCreate;
+
+        public virtual IContainer GetContainer()
+        {
+            return new Container();
+        }
+
+        public virtual void UninstallControls() { }
+
+        public static void ADXRegister(Type t) { }
+
+        /// <summary>What regasm /u does through the add-in's ComUnregisterFunction.</summary>
+        public static void ADXUnregister(Type t)
+        {
+            var module = (ADXAddinModule)Activator.CreateInstance(t);
+            OfficeHost.Host.Raise(module.OnUnregister, module, EventArgs.Empty);
+            module.Dispose();
+        }
+
+        public void SendMessage(int message, IntPtr wParam, IntPtr lParam)
+        {
+            PostToHost(() => OfficeHost.Host.Raise(OnSendMessage, this, new ADXSendMessageEventArgs(message, wParam, lParam)));
+        }
+
+        public void RaiseAddinInitialize() { OfficeHost.Host.Raise(AddinInitialize, this, EventArgs.Empty); }
+        public void RaiseAddinStartupComplete() { OfficeHost.Host.Raise(AddinStartupComplete, this, EventArgs.Empty); }
+        public void RaiseAddinBeginShutdown() { OfficeHost.Host.Raise(AddinBeginShutdown, this, EventArgs.Empty); }
+        public void RaiseAddinFinalize() { OfficeHost.Host.Raise(AddinFinalize, this, EventArgs.Empty); }
+        public void RaiseRibbonBeforeCreate(string ribbonId) { OfficeHost.Host.Raise(OnRibbonBeforeCreate, this, ribbonId); }
+    }
+
+    public class ADXRibbonControl : ADXComponent, IRibbonControl
+    {
+        public ADXRibbonControl(IContainer container) : base(container) { Controls = new List<object>(); }
+        public string Id { get; set; }
+        public object Context { get { return null; } }
+        public string IdMso { get; set; }
+        public string Caption { get; set; }
+        public ADXRibbons Ribbons { get; set; }
+        public Color ImageTransparentColor { get; set; }
+        public List<object> Controls { get; private set; }
+    }
+
+    public class ADXRibbonTab : ADXRibbonControl
+    {
+        public ADXRibbonTab(IContainer container) : base(container) { }
+    }
+
+    public class ADXRibbonGroup : ADXRibbonControl
+    {
+        public ADXRibbonGroup(IContainer container) : base(container) { }
+    }
+
+    public class ADXRibbonButton : ADXRibbonControl
+    {
+        public ADXRibbonButton(IContainer container) : base(container) { Image = -1; }
+        public ADXRibbonXControlSize Size { get; set; }
+        public ImageList ImageList { get; set; }
+        public int Image { get; set; }
+        public event ADXRibbonOnAction_EventHandler OnClick;
+        public void RaiseClick() { OfficeHost.Host.Raise(OnClick, this, this, false); }
+    }
+
+    public class ADXRibbonCommand : ADXRibbonControl
+    {
+        public ADXRibbonCommand(IContainer container) : base(container) { }
+        public event ADXRibbonCommand_EventHandler OnAction;
+    }
+
+    public class ADXCommandBar : ADXComponent
+    {
+        public ADXCommandBar() { Controls = new List<object>(); }
+        public ADXCommandBar(IContainer container) : base(container) { Controls = new List<object>(); }
+        public string CommandBarName { get; set; }
+        public string CommandBarTag { get; set; }
+        public List<object> Controls { get; private set; }
+        public int UpdateCounter { get; set; }
+        public ADXOfficeHostApp SupportedApp { get; set; }
+        public ADXOfficeHostApp SupportedApps { get; set; }
+        public bool Temporary { get; set; }
+    }
+
+    public class ADXMainMenu : ADXCommandBar
+    {
+        public ADXMainMenu(IContainer container) : base(container) { }
+    }
+
+    public class ADXCommandBarControl : ADXComponent
+    {
+        public ADXCommandBarControl(IContainer container) : base(container) { }
+        public string Caption { get; set; }
+        public string ControlTag { get; set; }
+        public bool Temporary { get; set; }
+    }
+
+    public class ADXCommandBarPopup : ADXCommandBarControl
+    {
+        public ADXCommandBarPopup(IContainer container) : base(container) { Controls = new List<object>(); }
+        public List<object> Controls { get; private set; }
+    }
+
+    public class ADXCommandBarButton : ADXCommandBarControl
+    {
+        public ADXCommandBarButton(IContainer container) : base(container) { Image = -1; }
+        public ImageList ImageList { get; set; }
+        public int Image { get; set; }
+        public Color ImageTransparentColor { get; set; }
+        public ADXMsoButtonStyle Style { get; set; }
+        public event ADXClick_EventHandler Click;
+        public void RaiseClick() { OfficeHost.Host.Raise(Click, this); }
+    }
+
+    public class ADXWordAppEvents : ADXComponent
+    {
+        public ADXWordAppEvents(IContainer container) : base(container) { }
+        public event ADXHostBeforeSave_EventHandler DocumentBeforeSave;
+        public void RaiseDocumentBeforeSave(ADXHostBeforeSaveEventArgs e) { OfficeHost.Host.Raise(DocumentBeforeSave, this, e); }
+    }
+
+    public class ADXExcelAppEvents : ADXComponent
+    {
+        public ADXExcelAppEvents(IContainer container) : base(container) { }
+        public event ADXHostBeforeSave_EventHandler WorkbookBeforeSave;
+        public void RaiseWorkbookBeforeSave(ADXHostBeforeSaveEventArgs e) { OfficeHost.Host.Raise(WorkbookBeforeSave, this, e); }
+    }
+
+    public class ADXPowerPointAppEvents : ADXComponent
+    {
+        public ADXPowerPointAppEvents(IContainer container) : base(container) { }
+        public event ADXHostBeforeAction_EventHandler PresentationBeforeSave;
+        public event ADXHostActiveObject_EventHandler PresentationSave;
+        public void RaisePresentationBeforeSave(ADXHostBeforeActionEventArgs e) { OfficeHost.Host.Raise(PresentationBeforeSave, this, e); }
+        public void RaisePresentationSave(object presentation) { OfficeHost.Host.Raise(PresentationSave, this, presentation); }
+    }
+}
