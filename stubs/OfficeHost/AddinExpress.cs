@@ -103,20 +103,20 @@ namespace AddinExpress.MSO
         public static void ADXUnregister(Type t)
         {
             var module = (ADXAddinModule)Activator.CreateInstance(t);
-            OfficeHost.Host.Raise(module.OnUnregister, module, EventArgs.Empty);
+            OfficeHost.Host.Raise(module.OnUnregister, h => h(module, EventArgs.Empty));
             module.Dispose();
         }
 
         public void SendMessage(int message, IntPtr wParam, IntPtr lParam)
         {
-            PostToHost(() => OfficeHost.Host.Raise(OnSendMessage, this, new ADXSendMessageEventArgs(message, wParam, lParam)));
+            PostToHost(() => OfficeHost.Host.Raise(OnSendMessage, h => h(this, new ADXSendMessageEventArgs(message, wParam, lParam))));
         }
 
-        public void RaiseAddinInitialize() { OfficeHost.Host.Raise(AddinInitialize, this, EventArgs.Empty); }
-        public void RaiseAddinStartupComplete() { OfficeHost.Host.Raise(AddinStartupComplete, this, EventArgs.Empty); }
-        public void RaiseAddinBeginShutdown() { OfficeHost.Host.Raise(AddinBeginShutdown, this, EventArgs.Empty); }
-        public void RaiseAddinFinalize() { OfficeHost.Host.Raise(AddinFinalize, this, EventArgs.Empty); }
-        public void RaiseRibbonBeforeCreate(string ribbonId) { OfficeHost.Host.Raise(OnRibbonBeforeCreate, this, ribbonId); }
+        public void RaiseAddinInitialize() { OfficeHost.Host.Raise(AddinInitialize, h => h(this, EventArgs.Empty)); }
+        public void RaiseAddinStartupComplete() { OfficeHost.Host.Raise(AddinStartupComplete, h => h(this, EventArgs.Empty)); }
+        public void RaiseAddinBeginShutdown() { OfficeHost.Host.Raise(AddinBeginShutdown, h => h(this, EventArgs.Empty)); }
+        public void RaiseAddinFinalize() { OfficeHost.Host.Raise(AddinFinalize, h => h(this, EventArgs.Empty)); }
+        public void RaiseRibbonBeforeCreate(string ribbonId) { OfficeHost.Host.Raise(OnRibbonBeforeCreate, h => h(this, ribbonId)); }
     }
 
     public class ADXRibbonControl : ADXComponent, IRibbonControl
@@ -148,7 +148,7 @@ namespace AddinExpress.MSO
         public ImageList ImageList { get; set; }
         public int Image { get; set; }
         public event ADXRibbonOnAction_EventHandler OnClick;
-        public void RaiseClick() { OfficeHost.Host.Raise(OnClick, this, this, false); }
+        public void RaiseClick() { OfficeHost.Host.Raise(OnClick, h => h(this, this, false)); }
     }
 
     public class ADXRibbonCommand : ADXRibbonControl
@@ -197,21 +197,21 @@ namespace AddinExpress.MSO
         public Color ImageTransparentColor { get; set; }
         public ADXMsoButtonStyle Style { get; set; }
         public event ADXClick_EventHandler Click;
-        public void RaiseClick() { OfficeHost.Host.Raise(Click, this); }
+        public void RaiseClick() { OfficeHost.Host.Raise(Click, h => h(this)); }
     }
 
     public class ADXWordAppEvents : ADXComponent
     {
         public ADXWordAppEvents(IContainer container) : base(container) { }
         public event ADXHostBeforeSave_EventHandler DocumentBeforeSave;
-        public void RaiseDocumentBeforeSave(ADXHostBeforeSaveEventArgs e) { OfficeHost.Host.Raise(DocumentBeforeSave, this, e); }
+        public void RaiseDocumentBeforeSave(ADXHostBeforeSaveEventArgs e) { OfficeHost.Host.Raise(DocumentBeforeSave, h => h(this, e)); }
     }
 
     public class ADXExcelAppEvents : ADXComponent
     {
         public ADXExcelAppEvents(IContainer container) : base(container) { }
         public event ADXHostBeforeSave_EventHandler WorkbookBeforeSave;
-        public void RaiseWorkbookBeforeSave(ADXHostBeforeSaveEventArgs e) { OfficeHost.Host.Raise(WorkbookBeforeSave, this, e); }
+        public void RaiseWorkbookBeforeSave(ADXHostBeforeSaveEventArgs e) { OfficeHost.Host.Raise(WorkbookBeforeSave, h => h(this, e)); }
     }
 
     public class ADXPowerPointAppEvents : ADXComponent
@@ -219,7 +219,7 @@ namespace AddinExpress.MSO
         public ADXPowerPointAppEvents(IContainer container) : base(container) { }
         public event ADXHostBeforeAction_EventHandler PresentationBeforeSave;
         public event ADXHostActiveObject_EventHandler PresentationSave;
-        public void RaisePresentationBeforeSave(ADXHostBeforeActionEventArgs e) { OfficeHost.Host.Raise(PresentationBeforeSave, this, e); }
-        public void RaisePresentationSave(object presentation) { OfficeHost.Host.Raise(PresentationSave, this, presentation); }
+        public void RaisePresentationBeforeSave(ADXHostBeforeActionEventArgs e) { OfficeHost.Host.Raise(PresentationBeforeSave, h => h(this, e)); }
+        public void RaisePresentationSave(object presentation) { OfficeHost.Host.Raise(PresentationSave, h => h(this, presentation)); }
     }
 }

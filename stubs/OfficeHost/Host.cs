@@ -15,19 +15,22 @@ namespace OfficeHost
 {
     public static class Host
     {
-        /// <summary>Raises an add-in event; an exception escaping a handler is reported and the host goes on.</summary>
-        public static void Raise(Delegate handler, params object[] args)
+        /// <summary>
+        /// Raises an add-in event, calling each handler straight from the host as Office does; an
+        /// exception escaping a handler is reported and the host goes on.
+        /// </summary>
+        public static void Raise<T>(T handler, Action<T> invoke) where T : Delegate
         {
             if (handler == null) return;
-            foreach (var target in handler.GetInvocationList())
+            foreach (T target in handler.GetInvocationList())
             {
                 try
                 {
-                    target.DynamicInvoke(args);
+                    invoke(target);
                 }
-                catch (TargetInvocationException ex)
+                catch (Exception ex)
                 {
-                    Console.Error.WriteLine(target.Method.Name + ": " + ex.InnerException);
+                    Console.Error.WriteLine(target.Method.Name + ": " + ex);
                 }
             }
         }

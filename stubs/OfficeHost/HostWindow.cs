@@ -85,7 +85,7 @@ namespace OfficeHost
 
         private void AddButton(string caption, ImageList images, int image, Action click)
         {
-            var button = new Button { Text = (caption ?? "").Replace(Environment.NewLine, " "), AutoSize = true };
+            var button = new Button { Text = (caption ?? "").Replace(Environment.NewLine, " "), AutoSize = true, Tag = click };
             if (images != null && image >= 0 && image < images.Images.Count)
             {
                 button.Image = images.Images[image];
@@ -98,7 +98,7 @@ namespace OfficeHost
         /// <summary>Clicks the first button showing this caption, as a user would.</summary>
         public void Click(string caption)
         {
-            buttons.Controls.OfType<Button>().First(b => b.Text == caption.Replace(Environment.NewLine, " ")).PerformClick();
+            ((Action)buttons.Controls.OfType<Button>().First(b => b.Text == caption.Replace(Environment.NewLine, " ")).Tag)();
         }
 
         private void ShowDocument()

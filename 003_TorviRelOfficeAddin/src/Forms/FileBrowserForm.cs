@@ -10,6 +10,8 @@ namespace TorviRel.OfficeAddin.Forms
     /// </summary>
     public partial class FileBrowserForm : Form
     {
+        private TreeNode selectedTreeNode;
+
         public FileBrowserForm()
         {
             this.InitializeComponent();
@@ -39,15 +41,17 @@ namespace TorviRel.OfficeAddin.Forms
         }
 
         /// <summary>
-        /// The selected file's node: its Name is the remote path, its Text the file name.
+        /// The selected file's node: its Name is the remote path, its Text the file name. It is kept at
+        /// selection, since the tree may drop its selection once the dialog is closed.
         /// </summary>
         public TreeNode SelectedTreeNode
         {
-            get { return this.treeView1.SelectedNode; }
+            get { return this.selectedTreeNode; }
         }
 
         private void treeView1_AfterSelect(object sender, TreeViewEventArgs e)
         {
+            this.selectedTreeNode = e.Node;
             NodeTag tag = e.Node.Tag as NodeTag;
             this.button1.Enabled = tag != null && !tag.FileInfo.IsFolder;
         }

@@ -10,6 +10,8 @@ namespace TorviRel.OfficeAddin.Forms
     /// </summary>
     public partial class SaveFileForm : Form
     {
+        private string remotePath = "/";
+
         public SaveFileForm()
         {
             this.InitializeComponent();
@@ -23,6 +25,7 @@ namespace TorviRel.OfficeAddin.Forms
             this.textBox2.KeyPress += Handler.folderNameTextBox_KeyPress;
             this.button3.Click += this.button3_Click;
             this.button1.Click += this.button1_Click;
+            this.treeView1.AfterSelect += (sender, e) => this.remotePath = e.Node.Name;
             this.Shown += (sender, e) => this.treeView1.ListRootDir();
         }
 
@@ -33,11 +36,12 @@ namespace TorviRel.OfficeAddin.Forms
         }
 
         /// <summary>
-        /// The chosen folder's node name: "/" for the root, else the folder path ending in "/".
+        /// The chosen folder's node name: "/" for the root, else the folder path ending in "/". It is
+        /// kept at selection, since the tree may drop its selection once the dialog is closed.
         /// </summary>
         public string RemotePath
         {
-            get { return this.treeView1.SelectedNode == null ? "/" : this.treeView1.SelectedNode.Name; }
+            get { return this.remotePath; }
         }
 
         private void SetStatusText(string text)
