@@ -18,6 +18,9 @@ namespace AddinExpress.MSO
     public delegate void ADXHostBeforeSave_EventHandler(object sender, ADXHostBeforeSaveEventArgs e);
     public delegate void ADXHostBeforeAction_EventHandler(object sender, ADXHostBeforeActionEventArgs e);
     public delegate void ADXHostActiveObject_EventHandler(object sender, object hostObj);
+    public delegate void ADXOlExplorer_EventHandler(object sender, object explorer);
+    public delegate void ADXOlInspector_EventHandler(object sender, object inspector, string folderName);
+    public delegate void ADXOlItemSend_EventHandler(object sender, ADXOlItemSendEventArgs e);
 
     [Flags]
     public enum ADXRibbons { msrWordDocument = 1, msrExcelWorkbook = 2, msrPowerPointPresentation = 4, msrOutlookExplorer = 8, msrOutlookMailCompose = 16 }
@@ -29,7 +32,6 @@ namespace AddinExpress.MSO
     public interface IRibbonControl
     {
         string Id { get; }
-        object Context { get; }
     }
 
     public class ADXSendMessageEventArgs : EventArgs
@@ -49,6 +51,12 @@ namespace AddinExpress.MSO
     {
         public ADXHostBeforeActionEventArgs(object hostObject) { HostObject = hostObject; }
         public object HostObject { get; private set; }
+    }
+
+    public class ADXOlItemSendEventArgs : ADXCancelEventArgs
+    {
+        public ADXOlItemSendEventArgs(object item) { Item = item; }
+        public object Item { get; private set; }
     }
 
     public class ADXHostBeforeSaveEventArgs : ADXHostBeforeActionEventArgs
@@ -107,6 +115,12 @@ namespace AddinExpress.MSO
             module.Dispose();
         }
 
+        /// <summary>The handle of the explorer's window.</summary>
+        public IntPtr GetOutlookWindowHandle(object explorer)
+        {
+            return ((Microsoft.Office.Interop.Outlook.OutlookWindow)explorer).Window.Handle;
+        }
+
         public void SendMessage(int message, IntPtr wParam, IntPtr lParam)
         {
             PostToHost(() => OfficeHost.Host.Raise(OnSendMessage, h => h(this, new ADXSendMessageEventArgs(message, wParam, lParam))));
@@ -123,7 +137,7 @@ namespace AddinExpress.MSO
     {
         public ADXRibbonControl(IContainer container) : base(container) { Controls = new List<object>(); }
         public string Id { get; set; }
-        public object Context { get { return null; } }
+        public string Context { get; set; }
         public string IdMso { get; set; }
         public string Caption { get; set; }
         public ADXRibbons Ribbons { get; set; }
@@ -175,6 +189,17 @@ namespace AddinExpress.MSO
         public ADXMainMenu(IContainer container) : base(container) { }
     }
 
+    public class ADXOlExplorerMainMenu : ADXCommandBar
+    {
+        public ADXOlExplorerMainMenu(IContainer container) : base(container) { }
+        public bool UseForRibbon { get; set; }
+    }
+
+    public class ADXOlInspectorCommandBar : ADXCommandBar
+    {
+        public ADXOlInspectorCommandBar(IContainer container) : base(container) { }
+    }
+
     public class ADXCommandBarControl : ADXComponent
     {
         public ADXCommandBarControl(IContainer container) : base(container) { }
@@ -221,5 +246,85 @@ namespace AddinExpress.MSO
         public event ADXHostActiveObject_EventHandler PresentationSave;
         public void RaisePresentationBeforeSave(ADXHostBeforeActionEventArgs e) { OfficeHost.Host.Raise(PresentationBeforeSave, h => h(this, e)); }
         public void RaisePresentationSave(object presentation) { OfficeHost.Host.Raise(PresentationSave, h => h(this, presentation)); }
+    }
+}
+
+namespace AddinExpress.MSO
+{
+    using Microsoft.Office.Interop.Outlook;
+
+    public class ADXOutlookAppEvents : ADXComponent
+    {
+        public ADXOutlookAppEvents(IContainer container) : base(container) { }
+        public event ADXOlExplorer_EventHandler NewExplorer;
+        public event ADXOlExplorer_EventHandler ExplorerActivate;
+        public event ADXOlExplorer_EventHandler ExplorerSelectionChange;
+        public event ADXOlExplorer_EventHandler ExplorerFolderSwitch;
+        public event ADXOlExplorer_EventHandler ExplorerClose;
+        public event ADXOlInspector_EventHandler InspectorActivate;
+        public event ADXOlInspector_EventHandler InspectorClose;
+        public event ADXOlItemSend_EventHandler ItemSend;
+
+        public void RaiseNewExplorer(object explorer) { OfficeHost.Host.Raise(NewExplorer, h => h(this, explorer)); }
+        public void RaiseExplorerActivate(object explorer) { OfficeHost.Host.Raise(ExplorerActivate, h => h(this, explorer)); }
+        public void RaiseExplorerSelectionChange(object explorer) { OfficeHost.Host.Raise(ExplorerSelectionChange, h => h(this, explorer)); }
+        public void RaiseExplorerFolderSwitch(object explorer) { OfficeHost.Host.Raise(ExplorerFolderSwitch, h => h(this, explorer)); }
+        public void RaiseExplorerClose(object explorer) { OfficeHost.Host.Raise(ExplorerClose, h => h(this, explorer)); }
+        public void RaiseInspectorActivate(object inspector, string folderName) { OfficeHost.Host.Raise(InspectorActivate, h => h(this, inspector, folderName)); }
+        public void RaiseInspectorClose(object inspector, string folderName) { OfficeHost.Host.Raise(InspectorClose, h => h(this, inspector, folderName)); }
+        public void RaiseItemSend(ADXOlItemSendEventArgs e) { OfficeHost.Host.Raise(ItemSend, h => h(this, e)); }
+    }
+
+    /// <summary>Events of one Outlook item, once connected to it; a subclass overrides what it handles.</summary>
+    public class ADXOutlookItemEvents : IDisposable
+    {
+        public ADXOutlookItemEvents(ADXAddinModule module) { Module = module; }
+        public ADXAddinModule Module { get; private set; }
+        public object ItemObj { get; private set; }
+
+        public void ConnectTo(object item, bool eventsEnabled)
+        {
+            RemoveConnection();
+            ItemObj = item;
+            var mail = item as _MailItem;
+            if (mail != null) mail.Connections.Add(this);
+        }
+
+        public void RemoveConnection()
+        {
+            var mail = ItemObj as _MailItem;
+            if (mail != null) mail.Connections.Remove(this);
+            ItemObj = null;
+        }
+
+        public virtual void ProcessSend(ADXCancelEventArgs e) { }
+
+        public void Dispose()
+        {
+            RemoveConnection();
+        }
+    }
+
+    /// <summary>Events of one Outlook folder's items, once connected to it.</summary>
+    public class ADXOutlookItemsEvents : IDisposable
+    {
+        public ADXOutlookItemsEvents(ADXAddinModule module) { Module = module; }
+        public ADXAddinModule Module { get; private set; }
+        public object ItemObj { get; private set; }
+
+        public void ConnectTo(object folder, bool eventsEnabled)
+        {
+            ItemObj = folder;
+        }
+
+        public void RemoveConnection()
+        {
+            ItemObj = null;
+        }
+
+        public void Dispose()
+        {
+            RemoveConnection();
+        }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the Office host (not part of the product): loads an add-in the way Office does and
 // shows a plain host window whose buttons raise the add-in's ribbon and command-bar clicks.
-//   OfficeHost.exe Word|Excel|PowerPoint <add-in assembly>
+//   OfficeHost.exe Word|Excel|PowerPoint|Outlook <add-in assembly>
 //   OfficeHost.exe unregister <add-in assembly>
 using System;
 using System.Configuration;
@@ -40,7 +40,7 @@ namespace OfficeHost
         {
             if (args.Length != 2)
             {
-                Console.Error.WriteLine("usage: OfficeHost.exe Word|Excel|PowerPoint|unregister <add-in assembly>");
+                Console.Error.WriteLine("usage: OfficeHost.exe Word|Excel|PowerPoint|Outlook|unregister <add-in assembly>");
                 return 2;
             }
             if (args[0] == "unregister")
@@ -49,7 +49,7 @@ namespace OfficeHost
                 return 0;
             }
             Application.EnableVisualStyles();
-            Application.Run(Start(args[0], args[1]));
+            Application.Run(args[0] == "Outlook" ? (Form)StartOutlook(args[1]) : Start(args[0], args[1]));
             return 0;
         }
 
@@ -68,6 +68,31 @@ namespace OfficeHost
         /// <summary>Loads the add-in into a new host application and raises its start-up events.</summary>
         public static HostWindow Start(string application, string assemblyPath)
         {
+            var module = LoadModule(assemblyPath);
+            var window = new HostWindow(application, module);
+            module.HostApplication = window.App;
+            module.PostToHost = action => window.BeginInvoke(action);
+            module.RaiseAddinInitialize();
+            module.RaiseRibbonBeforeCreate(window.RibbonId);
+            window.App.AddNew();
+            module.RaiseAddinStartupComplete();
+            window.AddButtons();
+            return window;
+        }
+
+        /// <summary>Loads the add-in into a new Outlook and opens its explorer.</summary>
+        public static ExplorerWindow StartOutlook(string assemblyPath)
+        {
+            var module = LoadModule(assemblyPath);
+            var outlook = new OutlookHost(module);
+            module.RaiseAddinInitialize();
+            module.RaiseRibbonBeforeCreate("Microsoft.Outlook.Explorer");
+            module.RaiseAddinStartupComplete();
+            return outlook.OpenExplorer();
+        }
+
+        private static ADXAddinModule LoadModule(string assemblyPath)
+        {
             // Mono keeps user settings in another file than the one
             // OpenExeConfiguration(PerUserRoamingAndLocal).FilePath names, and nothing creates that
             // one; the add-ins copy it (SaveToSharedConfig), so it is created empty when missing.
@@ -80,16 +105,7 @@ namespace OfficeHost
 
             var assembly = Assembly.LoadFrom(Path.GetFullPath(assemblyPath));
             var moduleType = assembly.GetTypes().First(t => typeof(ADXAddinModule).IsAssignableFrom(t));
-            var module = (ADXAddinModule)Activator.CreateInstance(moduleType);
-            var window = new HostWindow(application, module);
-            module.HostApplication = window.App;
-            module.PostToHost = action => window.BeginInvoke(action);
-            module.RaiseAddinInitialize();
-            module.RaiseRibbonBeforeCreate(window.RibbonId);
-            window.App.AddNew();
-            module.RaiseAddinStartupComplete();
-            window.AddButtons();
-            return window;
+            return (ADXAddinModule)Activator.CreateInstance(moduleType);
         }
     }
 }

@@ -50,21 +50,46 @@ namespace OfficeHost
         /// <summary>The add-in's buttons for this application, then the host's own.</summary>
         public void AddButtons()
         {
-            var components = Module.GetContainer().Components.Cast<object>().ToList();
-            foreach (var ribbonButton in components.OfType<ADXRibbonButton>().Where(b => (b.Ribbons & Ribbon) != 0))
+            AddinButtons.Add(buttons, Module, Ribbon, bar => !(bar is ADXMainMenu) || (bar.SupportedApp & MenuApp) != 0);
+            AddinButtons.Add(buttons, "New", () => App.AddNew());
+            AddinButtons.Add(buttons, "Save", () => App.Active.HostSave());
+            AddinButtons.Add(buttons, "Close", Close);
+        }
+
+        /// <summary>Clicks the first button showing this caption, as a user would.</summary>
+        public void Click(string caption)
+        {
+            AddinButtons.Click(buttons, caption);
+        }
+
+        private void ShowDocument()
+        {
+            Text = App.Active.Name + " - " + application;
+            text.Text = App.Active.Text;
+        }
+    }
+}
+
+namespace OfficeHost
+{
+    /// <summary>The host's buttons for the add-in's ribbon and command-bar buttons.</summary>
+    public static class AddinButtons
+    {
+        /// <summary>One button per ribbon button on this ribbon and per button of the command bars that pass.</summary>
+        public static void Add(Control panel, ADXAddinModule module, ADXRibbons ribbon, Func<ADXCommandBar, bool> bars)
+        {
+            var components = module.GetContainer().Components.Cast<object>().ToList();
+            foreach (var ribbonButton in components.OfType<ADXRibbonButton>().Where(b => (b.Ribbons & ribbon) != 0))
             {
-                AddButton(ribbonButton.Caption, ribbonButton.ImageList, ribbonButton.Image, ribbonButton.RaiseClick);
+                Add(panel, ribbonButton.Caption, ribbonButton.RaiseClick, ribbonButton.ImageList, ribbonButton.Image);
             }
-            foreach (var bar in components.OfType<ADXCommandBar>().Where(b => !(b is ADXMainMenu) || (b.SupportedApp & MenuApp) != 0))
+            foreach (var bar in components.OfType<ADXCommandBar>().Where(bars))
             {
                 foreach (var button in CommandBarButtons(bar.Controls))
                 {
-                    AddButton(button.Caption, button.ImageList, button.Image, button.RaiseClick);
+                    Add(panel, button.Caption, button.RaiseClick, button.ImageList, button.Image);
                 }
             }
-            AddButton("New", null, -1, () => App.AddNew());
-            AddButton("Save", null, -1, () => App.Active.HostSave());
-            AddButton("Close", null, -1, Close);
         }
 
         private static IEnumerable<ADXCommandBarButton> CommandBarButtons(List<object> controls)
@@ -83,7 +108,7 @@ namespace OfficeHost
             }
         }
 
-        private void AddButton(string caption, ImageList images, int image, Action click)
+        public static void Add(Control panel, string caption, Action click, ImageList images = null, int image = -1)
         {
             var button = new Button { Text = (caption ?? "").Replace(Environment.NewLine, " "), AutoSize = true, Tag = click };
             if (images != null && image >= 0 && image < images.Images.Count)
@@ -92,19 +117,13 @@ namespace OfficeHost
                 button.TextImageRelation = TextImageRelation.ImageAboveText;
             }
             button.Click += (s, e) => click();
-            buttons.Controls.Add(button);
+            panel.Controls.Add(button);
         }
 
         /// <summary>Clicks the first button showing this caption, as a user would.</summary>
-        public void Click(string caption)
+        public static void Click(Control panel, string caption)
         {
-            ((Action)buttons.Controls.OfType<Button>().First(b => b.Text == caption.Replace(Environment.NewLine, " ")).Tag)();
-        }
-
-        private void ShowDocument()
-        {
-            Text = App.Active.Name + " - " + application;
-            text.Text = App.Active.Text;
+            ((Action)panel.Controls.OfType<Button>().First(b => b.Text == caption.Replace(Environment.NewLine, " ")).Tag)();
         }
     }
 }
