@@ -120,6 +120,9 @@ namespace TorviRel.LibCommon
             string defaultPath = "/";
             this.Nodes.Add(defaultPath, TextResource.RootTreeNodeName, 2, 2);
             this.SelectedNode = this.Nodes[defaultPath];
+            // The listing thread hands its nodes back through Invoke, which needs the window handle:
+            // a tree listed before its form is shown creates it here.
+            if (!this.IsHandleCreated) this.CreateHandle();
             ThreadPool.QueueUserWorkItem(new WaitCallback(ReadDirProc), defaultPath);
         }
 

@@ -329,6 +329,8 @@ namespace TorviRel.OutlookAddin
                 this.SetWindowStartPosition(browser);
                 if (browser.ShowDialog() == DialogResult.OK)
                 {
+                    // FileNames makes new items on every read, so the options are set on one list.
+                    List<object> fileNames = browser.FileNames;
                     if (item is Microsoft.Office.Interop.Outlook.MailItem)
                     {
                         Microsoft.Office.Interop.Outlook.MailItem mailItem = (Microsoft.Office.Interop.Outlook.MailItem)item;
@@ -337,7 +339,7 @@ namespace TorviRel.OutlookAddin
                         inspector = mailItem.GetInspector;
                     }
 
-                    if (browser.FileNames.Count > 0
+                    if (fileNames.Count > 0
                         && Settings.Default.IsAskBeforeAttach)
                     {
                         var dialog = new AttachDialog();
@@ -345,11 +347,11 @@ namespace TorviRel.OutlookAddin
                         var result = dialog.ShowDialog();
                         if (result != DialogResult.OK)
                         {
-                            browser.FileNames.Clear();
+                            fileNames.Clear();
                         }
                         else
                         {
-                            foreach (object entry in browser.FileNames)
+                            foreach (object entry in fileNames)
                             {
                                 MetaAttachment attachment = (MetaAttachment)entry;
                                 dialog.SetMetaAttachment(ref attachment);
@@ -357,13 +359,13 @@ namespace TorviRel.OutlookAddin
                         }
                     }
 
-                    if (browser.FileNames.Count > 0)
+                    if (fileNames.Count > 0)
                     {
                         CurrentInstance.adxOlFormsCollectionItem1.ApplyTo(inspector);
                         AttachOlForm form = (AttachOlForm)CurrentInstance.adxOlFormsCollectionItem1.GetForm(inspector);
 
 
-                        form.Attach(browser.FileNames);
+                        form.Attach(fileNames);
                     }
                 }
             }

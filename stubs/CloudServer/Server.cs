@@ -158,7 +158,7 @@ namespace CloudServer
         private void Put(HttpListenerContext context, string user, string relative, string local)
         {
             string parent = relative.Contains('/') ? relative.Substring(0, relative.LastIndexOf('/')) : "";
-            if (Settings.UploadForbidden.Any(f => Normalize(f) == parent)) { Reply(context, 403); return; }
+            if (Settings.UploadForbidden.Any(f => parent == Normalize(f) || parent.StartsWith(Normalize(f) + "/"))) { Reply(context, 403); return; }
             if (!Directory.Exists(Path.GetDirectoryName(local)) || Directory.Exists(local)) { Reply(context, 409); return; }
             bool existed = File.Exists(local);
             long replaced = existed ? new FileInfo(local).Length : 0;

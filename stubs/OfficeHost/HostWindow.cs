@@ -75,19 +75,23 @@ namespace OfficeHost
     /// <summary>The host's buttons for the add-in's ribbon and command-bar buttons.</summary>
     public static class AddinButtons
     {
-        /// <summary>One button per ribbon button on this ribbon and per button of the command bars that pass.</summary>
-        public static void Add(Control panel, ADXAddinModule module, ADXRibbons ribbon, Func<ADXCommandBar, bool> bars)
+        /// <summary>
+        /// One button per ribbon button on this ribbon and per button of the command bars that pass.
+        /// A click first runs before (a click in a window activates it).
+        /// </summary>
+        public static void Add(Control panel, ADXAddinModule module, ADXRibbons ribbon, Func<ADXCommandBar, bool> bars, Action before = null)
         {
+            before = before ?? (() => { });
             var components = module.GetContainer().Components.Cast<object>().ToList();
             foreach (var ribbonButton in components.OfType<ADXRibbonButton>().Where(b => (b.Ribbons & ribbon) != 0))
             {
-                Add(panel, ribbonButton.Caption, ribbonButton.RaiseClick, ribbonButton.ImageList, ribbonButton.Image);
+                Add(panel, ribbonButton.Caption, () => { before(); ribbonButton.RaiseClick(); }, ribbonButton.ImageList, ribbonButton.Image);
             }
             foreach (var bar in components.OfType<ADXCommandBar>().Where(bars))
             {
                 foreach (var button in CommandBarButtons(bar.Controls))
                 {
-                    Add(panel, button.Caption, button.RaiseClick, button.ImageList, button.Image);
+                    Add(panel, button.Caption, () => { before(); button.RaiseClick(); }, button.ImageList, button.Image);
                 }
             }
         }

@@ -151,7 +151,7 @@ namespace OfficeHost
             Controls.Add(mails);
             Controls.Add(folders);
             Controls.Add(buttons);
-            AddinButtons.Add(buttons, outlook.Module, ADXRibbons.msrOutlookExplorer, bar => bar is ADXOlExplorerMainMenu);
+            AddinButtons.Add(buttons, outlook.Module, ADXRibbons.msrOutlookExplorer, bar => bar is ADXOlExplorerMainMenu, () => outlook.Activate(outlook.Explorer));
             AddinButtons.Add(buttons, "New mail", () => NewMail());
             AddinButtons.Add(buttons, "Close", Close);
             folders.SelectedIndexChanged += (s, e) => ShowFolder(folders.SelectedIndex == 1 ? outlook.SentItems : outlook.Inbox);
@@ -213,8 +213,9 @@ namespace OfficeHost
             Controls.Add(to);
             Controls.Add(new Label { Dock = DockStyle.Top, Text = "To" });
             Controls.Add(buttons);
-            AddinButtons.Add(buttons, outlook.Module, ADXRibbons.msrOutlookMailCompose, bar => bar is ADXOlInspectorCommandBar);
-            AddinButtons.Add(buttons, "Send", () => mail.Send());
+            Action activate = () => outlook.Activate(outlook.InspectorOf(mail));
+            AddinButtons.Add(buttons, outlook.Module, ADXRibbons.msrOutlookMailCompose, bar => bar is ADXOlInspectorCommandBar, activate);
+            AddinButtons.Add(buttons, "Send", () => { activate(); mail.Send(); });
             refresh.Tick += (s, e) =>
             {
                 if (attachments.Items.Count == mail.Attachments.Count) return;

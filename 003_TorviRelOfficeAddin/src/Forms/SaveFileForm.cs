@@ -60,7 +60,7 @@ namespace TorviRel.OfficeAddin.Forms
         private void button3_Click(object sender, EventArgs e)
         {
             string folderName = this.textBox2.Text.Trim();
-            if (folderName.Length == 0 || !this.ValidateChildren())
+            if (folderName.Length == 0 || !this.ValidateChildren(ValidationConstraints.Enabled))
             {
                 return;
             }

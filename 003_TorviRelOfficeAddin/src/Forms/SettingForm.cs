@@ -80,7 +80,7 @@ namespace TorviRel.OfficeAddin.Forms
 
         private void okButton_Click(object sender, EventArgs e)
         {
-            if (!this.ValidateChildren())
+            if (!this.ValidateChildren(ValidationConstraints.Enabled))
             {
                 return;
             }

@@ -115,7 +115,9 @@ namespace TorviRel.OfficeAddin.Forms
             // Sharing stays disabled until the loaded settings say this user may share.
             this.checkBox1.Enabled = false;
             // Share info is loaded on a pool thread. Every *Proc method runs off the UI thread and
-            // returns its result to a *Complete method through Invoke.
+            // returns its result to a *Complete method through Invoke, which needs the window
+            // handle, so it is created before the form is shown.
+            this.CreateHandle();
             ThreadPool.QueueUserWorkItem(this.LoadShareInfoProc);
             this.toolStripStatusLabel1.Text = TorviRel.LibCommon.TextResource.LoadingMessage;
         }

@@ -51,7 +51,7 @@ namespace TorviRel.OutlookAddin.Dialogs
 
         private void okButton_Click(object sender, EventArgs e)
         {
-            if (!this.ValidateChildren())
+            if (!this.ValidateChildren(ValidationConstraints.Enabled))
             {
                 this.DialogResult = DialogResult.None;
             }

@@ -106,7 +106,7 @@ namespace TorviRel.OutlookAddin.Forms
 
         private void okButton_Click(object sender, EventArgs e)
         {
-            if (!this.ValidateChildren())
+            if (!this.ValidateChildren(ValidationConstraints.Enabled))
             {
                 return;
             }
