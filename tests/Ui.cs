@@ -23,8 +23,11 @@ namespace TorviRel.Tests
             }
         }
 
-        /// <summary>Runs handle on the next shown form of type T (and match), from inside its modal loop.</summary>
-        public static void OnDialog<T>(Action<T> handle, Func<T, bool> match = null) where T : Form
+        /// <summary>
+        /// Runs handle on the next shown form of type T (and match), from inside its modal loop;
+        /// disposing the result stops waiting.
+        /// </summary>
+        public static IDisposable OnDialog<T>(Action<T> handle, Func<T, bool> match = null) where T : Form
         {
             var timer = new System.Windows.Forms.Timer { Interval = 50 };
             timer.Tick += (sender, e) =>
@@ -44,6 +47,7 @@ namespace TorviRel.Tests
                 }
             };
             timer.Start();
+            return timer;
         }
 
         /// <summary>Answers the next message box with its first button and hands its text to seen.</summary>

@@ -174,6 +174,15 @@ namespace TorviRel.OutlookAddin {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Link passwords: {0}.
+        /// </summary>
+        public static string PasswordMailSubject {
+            get {
+                return ResourceManager.GetString("PasswordMailSubject", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Links need a password on this server..
         /// </summary>
         public static string RequirePasswordErrorMessage {
