@@ -173,7 +173,6 @@ namespace AddinExpress.MSO
 
     public class ADXCommandBar : ADXComponent
     {
-        public ADXCommandBar() { Controls = new List<object>(); }
         public ADXCommandBar(IContainer container) : base(container) { Controls = new List<object>(); }
         public string CommandBarName { get; set; }
         public string CommandBarTag { get; set; }

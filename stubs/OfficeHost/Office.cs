@@ -40,7 +40,6 @@ namespace OfficeHost
         public string Name { get; private set; }
         public string FullName { get { return path ?? Name; } }
         public string Text { get; set; }
-        public bool IsNew { get { return path == null; } }
 
         /// <summary>Writes the text to the file, which then names the document.</summary>
         public void WriteTo(string newPath)

@@ -26,14 +26,12 @@ namespace Shell32
 
         internal string Container { get; private set; }
         public string Name { get; private set; }
-        public string Path { get { return System.IO.Path.Combine(Container, Name); } }
     }
 
     public class FolderItems : IEnumerable
     {
         private readonly List<FolderItem> items;
         internal FolderItems(List<FolderItem> items) { this.items = items; }
-        public int Count { get { return items.Count; } }
         public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
     }
 
