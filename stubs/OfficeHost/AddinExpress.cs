@@ -36,10 +36,8 @@ namespace AddinExpress.MSO
 
     public class ADXSendMessageEventArgs : EventArgs
     {
-        public ADXSendMessageEventArgs(int message, IntPtr wParam, IntPtr lParam) { Message = message; WParam = wParam; LParam = lParam; }
+        public ADXSendMessageEventArgs(int message) { Message = message; }
         public int Message { get; private set; }
-        public IntPtr WParam { get; private set; }
-        public IntPtr LParam { get; private set; }
     }
 
     public class ADXCancelEventArgs : EventArgs
@@ -61,8 +59,7 @@ namespace AddinExpress.MSO
 
     public class ADXHostBeforeSaveEventArgs : ADXHostBeforeActionEventArgs
     {
-        public ADXHostBeforeSaveEventArgs(object hostObject, bool saveAsUI) : base(hostObject) { SaveAsUI = saveAsUI; }
-        public bool SaveAsUI { get; private set; }
+        public ADXHostBeforeSaveEventArgs(object hostObject) : base(hostObject) { }
     }
 
     /// <summary>A component of the module: it adds itself to the module's container.</summary>
@@ -123,7 +120,7 @@ namespace AddinExpress.MSO
 
         public void SendMessage(int message, IntPtr wParam, IntPtr lParam)
         {
-            PostToHost(() => OfficeHost.Host.Raise(OnSendMessage, h => h(this, new ADXSendMessageEventArgs(message, wParam, lParam))));
+            PostToHost(() => OfficeHost.Host.Raise(OnSendMessage, h => h(this, new ADXSendMessageEventArgs(message))));
         }
 
         public void RaiseAddinInitialize() { OfficeHost.Host.Raise(AddinInitialize, h => h(this, EventArgs.Empty)); }
@@ -277,8 +274,7 @@ namespace AddinExpress.MSO
     /// <summary>Events of one Outlook item, once connected to it; a subclass overrides what it handles.</summary>
     public class ADXOutlookItemEvents : IDisposable
     {
-        public ADXOutlookItemEvents(ADXAddinModule module) { Module = module; }
-        public ADXAddinModule Module { get; private set; }
+        public ADXOutlookItemEvents(ADXAddinModule module) { }
         public object ItemObj { get; private set; }
 
         public void ConnectTo(object item, bool eventsEnabled)
@@ -307,19 +303,11 @@ namespace AddinExpress.MSO
     /// <summary>Events of one Outlook folder's items, once connected to it.</summary>
     public class ADXOutlookItemsEvents : IDisposable
     {
-        public ADXOutlookItemsEvents(ADXAddinModule module) { Module = module; }
-        public ADXAddinModule Module { get; private set; }
-        public object ItemObj { get; private set; }
+        public ADXOutlookItemsEvents(ADXAddinModule module) { }
 
-        public void ConnectTo(object folder, bool eventsEnabled)
-        {
-            ItemObj = folder;
-        }
+        public void ConnectTo(object folder, bool eventsEnabled) { }
 
-        public void RemoveConnection()
-        {
-            ItemObj = null;
-        }
+        public void RemoveConnection() { }
 
         public void Dispose()
         {

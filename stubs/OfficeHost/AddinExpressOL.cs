@@ -15,8 +15,6 @@ namespace AddinExpress.OL
 
     public class ADXNewInspectorEventArgs : EventArgs
     {
-        public ADXNewInspectorEventArgs(object inspector) { InspectorObj = inspector; }
-        public object InspectorObj { get; private set; }
     }
 
     public delegate void ADXNewInspector_EventHandler(object sender, ADXNewInspectorEventArgs args);
@@ -26,9 +24,9 @@ namespace AddinExpress.OL
         public object InspectorObj { get; set; }
         public event ADXNewInspector_EventHandler ADXNewInspector;
 
-        public void RaiseNewInspector(object inspector)
+        public void RaiseNewInspector()
         {
-            OfficeHost.Host.Raise(ADXNewInspector, h => h(this, new ADXNewInspectorEventArgs(inspector)));
+            OfficeHost.Host.Raise(ADXNewInspector, h => h(this, new ADXNewInspectorEventArgs()));
         }
     }
 

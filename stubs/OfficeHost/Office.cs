@@ -147,7 +147,7 @@ namespace Microsoft.Office.Interop.Word
         internal bool BeforeSave(Document document)
         {
             if (inBeforeSave) return true;
-            var e = new ADXHostBeforeSaveEventArgs(document, false);
+            var e = new ADXHostBeforeSaveEventArgs(document);
             inBeforeSave = true;
             try
             {
@@ -218,7 +218,7 @@ namespace Microsoft.Office.Interop.Excel
         /// <summary>Excel raises WorkbookBeforeSave for every save, one made inside that event too.</summary>
         internal bool BeforeSave(Workbook workbook)
         {
-            var e = new ADXHostBeforeSaveEventArgs(workbook, false);
+            var e = new ADXHostBeforeSaveEventArgs(workbook);
             foreach (var events in Components<ADXExcelAppEvents>()) events.RaiseWorkbookBeforeSave(e);
             return !e.Cancel;
         }

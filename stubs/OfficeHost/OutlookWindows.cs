@@ -99,7 +99,7 @@ namespace OfficeHost
                 var window = new InspectorWindow(this, (MailItem)mail);
                 inspector.Window = window;
                 inspectors[mail] = inspector;
-                foreach (var form in ADXOlFormsCollectionItem.OpenForms.ToList()) form.RaiseNewInspector(inspector);
+                foreach (var form in ADXOlFormsCollectionItem.OpenForms.ToList()) form.RaiseNewInspector();
                 window.Activated += (s, e) => Activate(inspector);
                 window.FormClosed += (s, e) =>
                 {
