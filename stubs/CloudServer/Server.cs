@@ -63,7 +63,7 @@ namespace CloudServer
                     Reply(context, 401);
                     return;
                 }
-                string path = Uri.UnescapeDataString(context.Request.Url.AbsolutePath);
+                string path = Uri.UnescapeDataString(context.Request.RawUrl.Split('?')[0]);
                 if (path == WebDavBase || path.StartsWith(WebDavBase + "/"))
                 {
                     WebDav(context, user, path.Substring(WebDavBase.Length));
