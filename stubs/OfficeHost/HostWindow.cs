@@ -77,13 +77,16 @@ namespace OfficeHost
     {
         /// <summary>
         /// One button per ribbon button on this ribbon and per button of the command bars that pass.
+        /// The buttons of a tab with a Context are left out: the host never shows such a tab.
         /// A click first runs before (a click in a window activates it).
         /// </summary>
         public static void Add(Control panel, ADXAddinModule module, ADXRibbons ribbon, Func<ADXCommandBar, bool> bars, Action before = null)
         {
             before = before ?? (() => { });
             var components = module.GetContainer().Components.Cast<object>().ToList();
-            foreach (var ribbonButton in components.OfType<ADXRibbonButton>().Where(b => (b.Ribbons & ribbon) != 0))
+            var contextual = components.OfType<ADXRibbonTab>().Where(t => !string.IsNullOrEmpty(t.Context))
+                .SelectMany(t => t.Controls.OfType<ADXRibbonControl>()).SelectMany(g => g.Controls).ToList();
+            foreach (var ribbonButton in components.OfType<ADXRibbonButton>().Where(b => (b.Ribbons & ribbon) != 0 && !contextual.Contains(b)))
             {
                 Add(panel, ribbonButton.Caption, () => { before(); ribbonButton.RaiseClick(); }, ribbonButton.ImageList, ribbonButton.Image);
             }
