@@ -155,7 +155,7 @@ namespace OfficeHost
             AddinButtons.Add(buttons, "New mail", () => NewMail());
             AddinButtons.Add(buttons, "Close", Close);
             folders.SelectedIndexChanged += (s, e) => ShowFolder(folders.SelectedIndex == 1 ? outlook.SentItems : outlook.Inbox);
-            mails.SelectedIndexChanged += (s, e) => outlook.SelectionChanged();
+            mails.SelectedIndexChanged += (s, e) => { outlook.Activate(outlook.Explorer); outlook.SelectionChanged(); };
             mails.DoubleClick += (s, e) => { if (mails.SelectedItem != null) ((MailItem)mails.SelectedItem).Display(); };
             mails.Format += (s, e) => e.Value = ((MailItem)e.ListItem).Subject + " - " + ((MailItem)e.ListItem).To;
         }
