@@ -175,7 +175,7 @@ namespace TorviRel.OfficeAddin.Forms
             // 
             // okButton
             // 
-            this.okButton.Location = new System.Drawing.Point(262, 322);
+            this.okButton.Location = new System.Drawing.Point(232, 322);
             this.okButton.Name = "okButton";
             this.okButton.Size = new System.Drawing.Size(100, 27);
             this.okButton.UseVisualStyleBackColor = true;
@@ -183,7 +183,7 @@ namespace TorviRel.OfficeAddin.Forms
             // cancelButton
             // 
             this.cancelButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-            this.cancelButton.Location = new System.Drawing.Point(353, 322);
+            this.cancelButton.Location = new System.Drawing.Point(338, 322);
             this.cancelButton.Name = "cancelButton";
             this.cancelButton.Size = new System.Drawing.Size(100, 27);
             this.cancelButton.UseVisualStyleBackColor = true;
