@@ -58,10 +58,17 @@ namespace TorviRel.LibCommon
             return Screen.PrimaryScreen.WorkingArea;
         }
 
+        [DllImport("user32.dll", EntryPoint = "IsWindowVisible")]
+        private static extern bool NativeIsWindowVisible(IntPtr hWnd);
+
+        /// <summary>
+        /// Whether the window is visible: a control of this process answers itself, any other
+        /// window (such as Outlook's own) is asked of Windows.
+        /// </summary>
         public static bool IsWindowVisible(IntPtr hWnd)
         {
             Control control = Control.FromHandle(hWnd);
-            return control != null && control.Visible;
+            return control != null ? control.Visible : NativeIsWindowVisible(hWnd);
         }
 
         /// <summary>
