@@ -3,7 +3,10 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using TorviRel.LibCloud;
 using TorviRel.LibCommon;
@@ -24,6 +27,28 @@ namespace TorviRel.Tests
         {
             var ex = Assert.Throws<WebException>(action);
             return (int)((HttpWebResponse)ex.Response).StatusCode;
+        }
+
+        /// <summary>Answers the first HTTP request on the listener with reply; gives its request line.</summary>
+        private static Task<string> AnswerOnce(TcpListener listener, string reply)
+        {
+            return Task.Run(() =>
+            {
+                while (true)
+                {
+                    using (TcpClient client = listener.AcceptTcpClient())
+                    using (NetworkStream stream = client.GetStream())
+                    {
+                        var reader = new StreamReader(stream, Encoding.ASCII);
+                        string requestLine = reader.ReadLine();
+                        if (requestLine == null) continue; // a connect probe
+                        while (reader.ReadLine().Length > 0) { }
+                        byte[] bytes = Encoding.ASCII.GetBytes(reply);
+                        stream.Write(bytes, 0, bytes.Length);
+                        return requestLine;
+                    }
+                }
+            });
         }
 
         [Fact]
@@ -68,6 +93,39 @@ namespace TorviRel.Tests
                 Assert.Equal(200, drive.Download("/big file.txt", copy, p => progress.Add(p)).StatusCode);
                 Assert.Equal(File.ReadAllText(local), File.ReadAllText(copy));
                 Assert.Equal(1f, progress.Last());
+            }
+            var chunked = new TcpListener(IPAddress.Loopback, 0);
+            chunked.Start();
+            try
+            {
+                AnswerOnce(chunked, "HTTP/1.1 200 OK\r\nTransfer-Encoding: chunked\r\nConnection: close\r\n\r\n8\r\nstreamed\r\n0\r\n\r\n");
+                string local = Path.GetTempFileName();
+                var drive = new Drive(TestServer.User, TestServer.Password, "127.0.0.1:" + ((IPEndPoint)chunked.LocalEndpoint).Port, "http");
+                Assert.Equal(200, drive.Download("streamed.txt", local).StatusCode);
+                Assert.Equal("streamed", File.ReadAllText(local));
+            }
+            finally
+            {
+                chunked.Stop();
+            }
+        }
+
+        [Fact]
+        public void RequestsGoThroughTheProxyWithoutReachingTheServerDirectly()
+        {
+            var proxy = new TcpListener(IPAddress.Loopback, 0);
+            proxy.Start();
+            try
+            {
+                Task<string> request = AnswerOnce(proxy, "HTTP/1.1 200 OK\r\nContent-Length: 0\r\nConnection: close\r\n\r\n");
+                var drive = new Drive(TestServer.User, TestServer.Password, "cloud.invalid", "http");
+                drive.SetProxy("127.0.0.1", ((IPEndPoint)proxy.LocalEndpoint).Port);
+                Assert.Equal(200, drive.Login().StatusCode);
+                Assert.StartsWith("HEAD http://cloud.invalid/remote.php/webdav/ ", request.Result);
+            }
+            finally
+            {
+                proxy.Stop();
             }
         }
 
@@ -197,12 +255,15 @@ namespace TorviRel.Tests
             {
                 server.Put("Docs/a b.pdf", "pdf");
                 Drive2 drive = server.Drive2();
-                var share = (HBShare)drive.CreateMultiShare("Docs/a b.pdf", 999, 1, DateTimeOffset.UtcNow.AddDays(2), "pass1234").Data;
+                var share = (HBShare)drive.CreateMultiShare("Docs/a b.pdf", 999, 1, DateTimeOffset.UtcNow.AddDays(2), "pa\"ss\\1234").Data;
                 Assert.NotNull(share.Id);
                 Assert.EndsWith("t=" + share.Token, share.Url);
                 Assert.Throws<PathException>(() => drive.CreateMultiShare("Docs/none.pdf", 999, 1, null));
                 var ex = Assert.Throws<ExpireDateException>(() => drive.CreateMultiShare("Docs/a b.pdf", 998, 0, null));
                 Assert.Equal(401, ex.Data["errorCode"]);
+                server.Settings.UserSharable = false;
+                var refused = Assert.Throws<Exception>(() => drive.CreateMultiShare("Docs/a b.pdf", 999, 1, DateTimeOffset.UtcNow.AddDays(2)));
+                Assert.Contains("You are not allowed to share", refused.Message);
             }
         }
 

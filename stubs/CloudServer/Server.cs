@@ -8,6 +8,7 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading;
+using System.Xml;
 
 namespace CloudServer
 {
@@ -187,16 +188,17 @@ namespace CloudServer
         private void PropFind(HttpListenerContext context, string user, string relative, string local)
         {
             if (!File.Exists(local) && !Directory.Exists(local)) { Reply(context, 404); return; }
+            Func<string, object, string> property = Properties(context.Request);
             var xml = new StringBuilder();
             xml.Append("<?xml version=\"1.0\" encoding=\"utf-8\"?>");
             xml.Append("<d:multistatus xmlns:d=\"DAV:\" xmlns:oc=\"http://owncloud.org/ns\">");
-            xml.Append(Entry(user, relative, local));
+            xml.Append(Entry(user, relative, local, property));
             if (Directory.Exists(local))
             {
                 foreach (var child in Directory.GetFileSystemEntries(local).Where(e => !e.Contains(".part")).OrderBy(e => e, StringComparer.Ordinal))
                 {
                     string name = Path.GetFileName(child);
-                    xml.Append(Entry(user, relative.Length == 0 ? name : relative + "/" + name, child));
+                    xml.Append(Entry(user, relative.Length == 0 ? name : relative + "/" + name, child, property));
                 }
             }
             xml.Append("</d:multistatus>");
@@ -204,27 +206,46 @@ namespace CloudServer
             Reply(context, 207, Encoding.UTF8.GetBytes(xml.ToString()));
         }
 
-        private string Entry(string user, string relative, string local)
+        /// <summary>
+        /// What the PROPFIND body asks for: the named properties (prop), their names alone
+        /// (propname), or all of them (allprop or no body). The result writes one property.
+        /// </summary>
+        private static Func<string, object, string> Properties(HttpListenerRequest request)
+        {
+            string body = new StreamReader(request.InputStream, Encoding.UTF8).ReadToEnd();
+            var doc = new XmlDocument();
+            if (body.Trim().Length > 0) doc.LoadXml(body);
+            var ns = new XmlNamespaceManager(doc.NameTable);
+            ns.AddNamespace("d", "DAV:");
+            bool namesOnly = doc.SelectSingleNode("/d:propfind/d:propname", ns) != null;
+            XmlNode prop = doc.SelectSingleNode("/d:propfind/d:prop", ns);
+            var named = prop == null ? null : new HashSet<string>(prop.ChildNodes.OfType<XmlElement>()
+                .Select(e => (e.NamespaceURI == "DAV:" ? "d:" : e.NamespaceURI == "http://owncloud.org/ns" ? "oc:" : "?:") + e.LocalName));
+            return (name, value) => named != null && !named.Contains(name) ? ""
+                : namesOnly ? "<" + name + "/>" : "<" + name + ">" + value + "</" + name + ">";
+        }
+
+        private string Entry(string user, string relative, string local, Func<string, object, string> property)
         {
             bool folder = Directory.Exists(local);
             string href = WebDavBase + "/" + string.Join("/", relative.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries).Select(Uri.EscapeDataString));
             if (folder && !href.EndsWith("/")) href += "/";
             DateTime modified = folder ? Directory.GetLastWriteTimeUtc(local) : File.GetLastWriteTimeUtc(local);
             var prop = new StringBuilder();
-            prop.AppendFormat("<oc:id>{0:D8}oc</oc:id>", (uint)relative.GetHashCode() % 100000000);
-            prop.AppendFormat("<oc:permissions>{0}</oc:permissions>", (shareApi.IsShared(user, relative) ? "S" : "") + (folder ? "RDNVCK" : "RDNVW"));
-            prop.AppendFormat("<d:getetag>\"{0:x}\"</d:getetag>", modified.Ticks);
-            prop.AppendFormat("<d:getlastmodified>{0}</d:getlastmodified>", modified.ToString("R"));
+            prop.Append(property("oc:id", ((uint)relative.GetHashCode() % 100000000).ToString("D8") + "oc"));
+            prop.Append(property("oc:permissions", (shareApi.IsShared(user, relative) ? "S" : "") + (folder ? "RDNVCK" : "RDNVW")));
+            prop.Append(property("d:getetag", "\"" + modified.Ticks.ToString("x") + "\""));
+            prop.Append(property("d:getlastmodified", modified.ToString("R")));
             if (!folder)
             {
-                prop.AppendFormat("<d:getcontentlength>{0}</d:getcontentlength>", new FileInfo(local).Length);
-                prop.AppendFormat("<d:getcontenttype>{0}</d:getcontenttype>", ContentType(local));
+                prop.Append(property("d:getcontentlength", new FileInfo(local).Length));
+                prop.Append(property("d:getcontenttype", ContentType(local)));
             }
             if (relative.Length == 0)
             {
                 long used = UsedBytes(user);
-                prop.AppendFormat("<d:quota-used-bytes>{0}</d:quota-used-bytes>", used);
-                prop.AppendFormat("<d:quota-available-bytes>{0}</d:quota-available-bytes>", Math.Max(0, Settings.QuotaBytes - used));
+                prop.Append(property("d:quota-used-bytes", used));
+                prop.Append(property("d:quota-available-bytes", Math.Max(0, Settings.QuotaBytes - used)));
             }
             return "<d:response><d:href>" + href + "</d:href><d:propstat><d:prop>" + prop +
                 "</d:prop><d:status>HTTP/1.1 200 OK</d:status></d:propstat></d:response>";

@@ -251,7 +251,7 @@ namespace CloudServer
         private Share CreateMultiShare(string user, JObject body)
         {
             string path = (string)body["path"];
-            if (!server.Exists(user, path)) throw new Refusal("path", "Wrong path, file/folder doesn't exist");
+            CheckSharable(user, path);
             int shareType = (int)body["shareType"];
             if (shareType != 998 && shareType != 999) throw new Refusal("shareType", "Unknown share type");
             string password = (string)body["shareWith"];

@@ -60,7 +60,7 @@ namespace TorviRel.LibCloud
             get { return basePath; }
             // Stored with exactly one slash at each end; "x/y/" and "/x/y" both become "/x/y/",
             // and an empty value becomes "/".
-            set { value = value.Trim('/'); basePath = "/" + value + "/"; }
+            set { value = value.Trim('/'); basePath = value.Length == 0 ? "/" : "/" + value + "/"; }
         }
 
         public String User
@@ -155,8 +155,9 @@ namespace TorviRel.LibCloud
             // puts into the address.
             if (port != null) { defaultPort = port.Value; }
             // The host is probed with a 1000 ms TCP connect before the request is built, so a dead
-            // server fails fast with ConnectFailure.
-            if (!TestHost(uri.Host, defaultPort, 1000)) { throw new WebException("Unable to connect " + server, WebExceptionStatus.ConnectFailure); }
+            // server fails fast with ConnectFailure. A request sent through a proxy is not probed:
+            // only the proxy has to reach the server.
+            if ((proxy == null || proxy.IsBypassed(uri)) && !TestHost(uri.Host, defaultPort, 1000)) { throw new WebException("Unable to connect " + server, WebExceptionStatus.ConnectFailure); }
 
             httpWebRequest = (HttpWebRequest)WebRequest.Create(uri);
             httpWebRequest.ServicePoint.ConnectionLimit = 100;

@@ -463,11 +463,11 @@ namespace TorviRel.LibCloud
             string backupPath = BasePath;
             BasePath = "ocs/v1.php/apps/hb_api/controller/v1/libcloud/";
 
-            // The JSON for the old endpoint is built by hand. Values are concatenated into the
-            // text, and logType values other than 0 or 1 leave the field out.
+            // The JSON for the old endpoint is built by hand. The path and password are written as
+            // JSON strings, and logType values other than 0 or 1 leave the field out.
             StringBuilder reqData = new StringBuilder();
             reqData.AppendLine("{");
-            reqData.AppendLine("\"path\":\"" + path + "\",");
+            reqData.AppendLine("\"path\":" + JsonConvert.ToString(path) + ",");
             reqData.AppendLine("\"shareType\":" + shareType.ToString().ToLower() + ",");
             if (logType == 0)
             {
@@ -486,7 +486,7 @@ namespace TorviRel.LibCloud
             }
             else
             { 
-                reqData.AppendLine("\"shareWith\":\"" + pass + "\",");
+                reqData.AppendLine("\"shareWith\":" + JsonConvert.ToString(pass) + ",");
             }
             
             if(expireDate == null)
@@ -540,8 +540,7 @@ namespace TorviRel.LibCloud
                             {
                                 string type = errorType.InnerXml;
                                 // The msg node is read only when errorType exists. Error types not
-                                // listed here leave the method without throwing, and the response
-                                // comes back with Data unset.
+                                // listed here throw a plain Exception with the server's message.
                                 string msg = xmlResponse.SelectSingleNode("ocs/data/msg").InnerXml;
 
                                 if (type.Equals("path"))
@@ -560,6 +559,7 @@ namespace TorviRel.LibCloud
                                 {
                                     ParseExpirationDateException(msg);
                                 }
+                                throw new System.Exception(msg);
                             }
                             else
                             {

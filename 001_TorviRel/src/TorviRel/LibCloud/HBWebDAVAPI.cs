@@ -117,8 +117,10 @@ namespace TorviRel.LibCloud
 
 			var postData = new StringBuilder();
 			postData.Append("<?xml version=\"1.0\" encoding=\"utf-8\" ?>");
-			postData.Append("<propfind xmlns=\"DAV:\">");
-			postData.Append("  <propname/>");
+			// The properties read below are named, so that the server sends their values.
+			postData.Append("<propfind xmlns=\"DAV:\" xmlns:oc=\"http://owncloud.org/ns\">");
+			postData.Append("  <prop><getlastmodified/><getetag/><getcontenttype/><getcontentlength/>");
+			postData.Append("  <quota-used-bytes/><quota-available-bytes/><oc:id/><oc:permissions/></prop>");
 			postData.Append("</propfind>");
 
 			var res = new HBResponse();
@@ -217,38 +219,44 @@ namespace TorviRel.LibCloud
 			// put back afterwards.
 			var orign_base = this.BasePath; // change basepath temporarily...
 			BasePath = "index.php/apps/hb_api/libcloud/";
-			using (var response = syncHTTPRequest(getServerUrl("version", false),
-                                                  "GET", null,
-			                                      null, null, null))
+			try
 			{
-				res.StatusCode = (int)response.StatusCode;
-				using (var responseStream = response.GetResponseStream())
+				using (var response = syncHTTPRequest(getServerUrl("version", false),
+	                                                  "GET", null,
+				                                      null, null, null))
 				{
-					using (var reader = new StreamReader(responseStream))
+					res.StatusCode = (int)response.StatusCode;
+					using (var responseStream = response.GetResponseStream())
 					{
-						// An unreadable or negative version reply leaves Version null instead of
-						// failing SystemInfo.
-						try
+						using (var reader = new StreamReader(responseStream))
 						{
-							var versionResponse =
-								JsonConvert.DeserializeObject<VersionResponse>(reader.ReadToEnd());
-							if (versionResponse != null && versionResponse.Result)
+							// An unreadable or negative version reply leaves Version null instead of
+							// failing SystemInfo.
+							try
 							{
-								((HBSystemInfo)res.Data).Version = versionResponse.Version;
+								var versionResponse =
+									JsonConvert.DeserializeObject<VersionResponse>(reader.ReadToEnd());
+								if (versionResponse != null && versionResponse.Result)
+								{
+									((HBSystemInfo)res.Data).Version = versionResponse.Version;
+								}
+								else
+								{
+									((HBSystemInfo)res.Data).Version = null; // No server version info available
+								}
 							}
-							else
+							catch (Exception)
 							{
 								((HBSystemInfo)res.Data).Version = null; // No server version info available
 							}
 						}
-						catch (Exception)
-						{
-							((HBSystemInfo)res.Data).Version = null; // No server version info available
-						}
 					}
 				}
 			}
-			BasePath = orign_base; // reset base path
+			finally
+			{
+				BasePath = orign_base; // reset base path, also when the request fails
+			}
 			return res;
 		}
 
@@ -258,30 +266,36 @@ namespace TorviRel.LibCloud
 			BasePath = "index.php/apps/hb_api";
 			var url = getServerUrl("system/filename-filter", false);
 			
-			using (var response = syncHTTPRequest(url, "GET", 
-				                                  null, null, null, null))
+			try
 			{
-				res.StatusCode = (int)response.StatusCode;
-				using (var responseStream = response.GetResponseStream())
+				using (var response = syncHTTPRequest(url, "GET", 
+					                                  null, null, null, null))
 				{
-					using (var reader = new StreamReader(responseStream))
+					res.StatusCode = (int)response.StatusCode;
+					using (var responseStream = response.GetResponseStream())
 					{
-						var filternameResponse =
-							JsonConvert.DeserializeObject<FilenameFilterResponse>(reader.ReadToEnd());
-						// Unlike the version, a negative filter reply throws with the server's
-						// message.
-						if (filternameResponse.Result)
+						using (var reader = new StreamReader(responseStream))
 						{
-							((HBSystemInfo)res.Data).FilenameFilter = filternameResponse.Data["rules"];
-						}
-						else
-						{
-							throw new Exception(filternameResponse.Msg);
+							var filternameResponse =
+								JsonConvert.DeserializeObject<FilenameFilterResponse>(reader.ReadToEnd());
+							// Unlike the version, a negative filter reply throws with the server's
+							// message.
+							if (filternameResponse.Result)
+							{
+								((HBSystemInfo)res.Data).FilenameFilter = filternameResponse.Data["rules"];
+							}
+							else
+							{
+								throw new Exception(filternameResponse.Msg);
+							}
 						}
 					}
 				}
 			}
-			BasePath = orign_base; // reset base path
+			finally
+			{
+				BasePath = orign_base; // reset base path, also when the request fails
+			}
 			return res;
 		}
 
@@ -324,7 +338,8 @@ namespace TorviRel.LibCloud
 				using (var response = syncHTTPRequest(getServerUrl(remoteFilePath, false), "GET", null, null, null, null))
 				{
 					res.StatusCode = (int)response.StatusCode;
-					long totalLength = long.Parse(response.GetResponseHeader("Content-length"));
+					// -1 when the server sends no length (e.g. chunked); no fraction is reported then.
+					long totalLength = response.ContentLength;
 					using (var fileStream = new FileStream(localFilePath, FileMode.Create, FileAccess.Write))
 					{
 						using (var stream = response.GetResponseStream())
@@ -351,7 +366,7 @@ namespace TorviRel.LibCloud
 								
 								totalDownloadedByte += currentDataLength;
 								currentTicks = DateTime.Now.Ticks;
-								if (currentTicks - lastUpdateProgressTicks > updateIntervalSec * 10000000)
+								if (totalLength > 0 && currentTicks - lastUpdateProgressTicks > updateIntervalSec * 10000000)
 								{
 									// The fraction is rounded to four places, e.g. 1,234,567 of
 									// 10,000,000 bytes gives 0.1235.
