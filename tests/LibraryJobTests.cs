@@ -301,6 +301,24 @@ namespace TorviRel.Tests
         }
 
         [Fact]
+        public void AddingAFolderOnAnUnreachableServerShowsTheError()
+        {
+            using (var form = new Form())
+            {
+                var tree = new DriveTreeView();
+                tree.GetDriveInstance = () => new Drive(TestServer.User, TestServer.Password, "127.0.0.1:" + TestServer.FreePort(), "http");
+                form.Controls.Add(tree);
+                form.Show();
+                tree.Nodes.Add("/", TextResource.RootTreeNodeName);
+                string message = null;
+                Ui.OnMessage(text => message = text);
+                tree.AddFolder("New");
+                Ui.WaitUntil(() => message != null);
+                Assert.StartsWith("Unable to connect", message);
+            }
+        }
+
+        [Fact]
         public void TreeViewListsRootWithFilters()
         {
             using (var server = new TestServer())

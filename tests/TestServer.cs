@@ -16,13 +16,9 @@ namespace TorviRel.Tests
 
         public TestServer(Action<CloudServer.Settings> configure = null)
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
             Settings = new CloudServer.Settings
             {
-                Port = port,
+                Port = FreePort(),
                 DataFolder = Path.Combine(Path.GetTempPath(), "torvirel-" + Guid.NewGuid().ToString("N")),
                 QuotaBytes = 1024 * 1024,
             };
@@ -32,6 +28,16 @@ namespace TorviRel.Tests
             if (configure != null) configure(Settings);
             Server = new CloudServer.Server(Settings);
             Server.Start();
+        }
+
+        /// <summary>A loopback port that nothing listens on.</summary>
+        public static int FreePort()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
         }
 
         public string Host { get { return "127.0.0.1:" + Settings.Port; } }

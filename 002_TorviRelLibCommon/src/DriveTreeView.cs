@@ -55,9 +55,10 @@ namespace TorviRel.LibCommon
             if (nodeTag != null)
             {
                 HBFileInfo fileInfo = (HBFileInfo)nodeTag.FileInfo;
-                if (!fileInfo.IsFolder && e.Node.Checked && !this.CheckedFileNames.Contains(e.Node))
+                if (!fileInfo.IsFolder && e.Node.Checked)
                 {
-                    this.CheckedFileNames.Add(e.Node);
+                    // The event comes again for a node that stays checked; it is listed once
+                    if (!this.CheckedFileNames.Contains(e.Node)) this.CheckedFileNames.Add(e.Node);
                 }
                 else
                 {
@@ -152,8 +153,22 @@ namespace TorviRel.LibCommon
             {
                 TreeNode parentNode = parentNodes[0];
 
-                // Get the content of parent node directory
-                List<TreeNode> nodes = ReadDir(parentName, 0);
+                // Get the content of parent node directory; a failure is shown, as ReadDirProc does
+                List<TreeNode> nodes;
+                try
+                {
+                    nodes = ReadDir(parentName, 0);
+                }
+                catch (Exception e)
+                {
+                    Trace.WriteLine(e.Message + Environment.NewLine + e.StackTrace);
+                    try
+                    {
+                        this.Invoke(new Util.ShowMessageDel(Util.ShowMessage), new object[] { e.Message, AddinName, MessageBoxIcon.Error });
+                    }
+                    catch (InvalidOperationException){}
+                    return;
+                }
 
                 // Set the parent as loaded
                 NodeTag nodeTag = parentNode.Tag as NodeTag;

@@ -33,7 +33,8 @@ namespace TorviRel.LibCommon
                     {
                         e.Handled = true;
                     }
-                    if (senderTextBox.SelectionStart == 0 && e.KeyChar == '0')
+                    // A zero in front is refused unless it replaces the whole text
+                    if (senderTextBox.SelectionStart == 0 && e.KeyChar == '0' && senderTextBox.SelectionLength < senderTextBox.Text.Length)
                     {
                         e.Handled = true;
                     }
