@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Microsoft.Office.Interop.Outlook;
@@ -35,6 +37,10 @@ namespace TorviRel.Tests
             using (var session = Session())
             {
                 MailItem mail = MailWithLink(session);
+                // A page of the user's own, with no newline, is not taken for a link.
+                string page = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".html");
+                File.WriteAllText(page, "<p>agenda</p>");
+                mail.Attachments.Add(page, null, null, null);
                 string asked = null;
                 Ui.OnDialog<SendPasswordDialog>(dialog =>
                 {
@@ -46,7 +52,10 @@ namespace TorviRel.Tests
                     Ui.Find<CheckBox>(dialog, "checkBox1").Checked = true;
                     Ui.Click(dialog, "button1");
                 });
-                session.Window(mail).Click("Send");
+                using (Ui.OnDialog<Form>(box => box.Close(), box => box.GetType().Name == "MessageBoxForm"))
+                {
+                    session.Window(mail).Click("Send");
+                }
 
                 var sent = session.Explorer.Outlook.SentItems.Items;
                 Assert.Equal(2, sent.Count);

@@ -515,7 +515,7 @@ namespace TorviRel.OutlookAddin
         {
             try
             {
-                string dir = Path.GetDirectoryName(Assembly.GetCallingAssembly().Location);
+                string dir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
                 string indexPath = Path.Combine(dir, @"Responsive_HTML5\index.htm");
                 string helpZipPath = Path.Combine(dir, "help_TC.zip");
                 if (!File.Exists(indexPath) && File.Exists(helpZipPath))

@@ -131,8 +131,11 @@ namespace TorviRel.OutlookAddin
             int? maxDownloadSetting = null;
             if (!setting.IsUnlimitDownload) maxDownloadSetting = setting.MaxDownloadNumber;
 
-            // Fields read later by GetTableRow, such as isSendPassword, stay at their defaults in
-            // this overload, but the request gets its own derived values.
+            // These values are stored so that GetTableRow shows the same password and expiry that
+            // were sent to the server.
+            downloadPassword = passwd;
+            isSendPassword = setting.IsSendPassword;
+            expirationDate = expDateDate;
             HBResponse r = this.CreateMultiShare(remoteFilePath, 999, logType, expDateDate, passwd, 1, maxDownloadSetting);
             share = r.Data as TorviRel.LibCloud.HBShare;
         }
@@ -289,6 +292,8 @@ namespace TorviRel.OutlookAddin
             if (!attachment.FileName.EndsWith(".html")) return false;
             var content = LibCommon.Util.GetAttachContent(attachment.MAPIOBJECT);
             int getSubHashIndex = content.LastIndexOf('\n');
+            // A page without a newline carries no trailing hash comment.
+            if (getSubHashIndex < 0) return false;
             // The text after the last newline must match the comment added by GetHTML, and the
             // hash is computed again over everything before that newline.
             var hashInAttach = content.Substring(getSubHashIndex + 1, content.Length - getSubHashIndex - 1);
