@@ -186,17 +186,17 @@ namespace TorviRel.Tests
         [Fact]
         public void SaveRefusesAFilteredNameAndMissingAccount()
         {
-            using (var session = new OfficeSession("Word"))
+            using (var session = new OfficeSession("Word", configure: s => s.FilenameFilter.Add("~$*")))
             {
                 string message = null;
                 Ui.OnDialog<SaveFileForm>(form =>
                 {
-                    form.FileName = "setup.exe";
+                    form.FileName = "~$setup";
                     Ui.OnMessage(text => message = text);
                     Ui.Click(form, "button1");
                 });
                 session.Window.Click("Save to Cloud");
-                Assert.Equal(string.Format(LibCommon.TextResource.NotAllowUpload, "setup.exe.docx"), message);
+                Assert.Equal(string.Format(LibCommon.TextResource.NotAllowUpload, "~$setup.docx"), message);
                 Assert.Throws<NotSupportedException>(() => session.Module.CheckFileName("tool.EXE"));
                 session.Module.CheckFileName("notes.docx");
             }

@@ -763,11 +763,12 @@ namespace TorviRel.OfficeAddin
             List<Regex> regList = new List<Regex>();
             foreach(string item in filter)
             {
-                string pattern = item;
-                pattern = pattern.Replace(".", "[.]{1}");
-                pattern = pattern.Replace("*", ".*");
-                pattern = pattern.Replace("?", @"[\w\W]{1}");
-                Regex reg = new Regex(pattern, RegexOptions.IgnoreCase);
+                // Glob to regex over the whole name: the rest of the pattern is literal text
+                string pattern = Regex.Escape(item);
+                pattern = pattern.Replace(@"\.", "[.]{1}");
+                pattern = pattern.Replace(@"\*", ".*");
+                pattern = pattern.Replace(@"\?", @"[\w\W]{1}");
+                Regex reg = new Regex("^" + pattern + "$", RegexOptions.IgnoreCase);
                 regList.Add(reg);
             }
 

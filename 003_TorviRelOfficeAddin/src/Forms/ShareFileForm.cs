@@ -80,8 +80,8 @@ namespace TorviRel.OfficeAddin.Forms
             this.dateTimePicker1.Format = DateTimePickerFormat.Custom;
             // A single-space custom format makes the picker look empty while no expiration is set.
             this.dateTimePicker1.CustomFormat = " ";
-            // The picker never accepts a past date. MaxDate is narrowed later from the share's
-            // ExpirationMaxDays.
+            // The picker accepts no past date unless the share already holds one. MaxDate is
+            // narrowed later from the share's ExpirationMaxDays.
             this.dateTimePicker1.MinDate = DateTime.Now.Date;
             this.textBox2.Enabled = false;
             this.textBox2.ReadOnly = true;
@@ -605,8 +605,8 @@ namespace TorviRel.OfficeAddin.Forms
                     this.shareItem = null;
                     this.textBox1.Text = string.Empty;
                     this.textBox2.Text = string.Empty;
-                    // The reset date is today, which is also the picker's MinDate, so setting it
-                    // can never go out of range.
+                    // The reset date is today, which is never below the picker's MinDate, so
+                    // setting it can never go out of range.
                     this.dateTimePicker1.Value = DateTime.Now.Date;
 
                     this.SetShareUI(this.checkBox1.Checked);
@@ -720,8 +720,8 @@ namespace TorviRel.OfficeAddin.Forms
 
         /// <summary>
         /// On failure the checkbox is flipped back to its state before the request: a failed
-        /// removal (number null) re-checks it and a failed set unchecks it. This is skipped when
-        /// the limit is required.
+        /// removal (number null) re-checks it and a failed set leaves it as the last accepted
+        /// limit has it. This is skipped when the limit is required.
         /// </summary>
         private void UpdateNumberComplete(HBResponse resp, int? number)
         {
@@ -754,7 +754,7 @@ namespace TorviRel.OfficeAddin.Forms
                         else
                         {
                             this.checkBox4.CheckedChanged -= this.checkBox4_CheckedChanged;
-                            this.checkBox4.Checked = false;
+                            this.checkBox4.Checked = this.downloadNumber.HasValue;
                             this.checkBox4.CheckedChanged += this.checkBox4_CheckedChanged;
                             this.textBox3.Enabled = this.button4.Enabled = false;
                         }
@@ -899,11 +899,13 @@ namespace TorviRel.OfficeAddin.Forms
                         }
                         else
                         {
+                            // The password box is enabled while the server holds a password.
+                            bool passwordOn = this.textBox2.Enabled;
                             this.checkBox3.CheckedChanged -= this.checkBox3_CheckedChanged;
-                            this.checkBox3.Checked = false;
+                            this.checkBox3.Checked = passwordOn;
                             this.checkBox3.CheckedChanged += this.checkBox3_CheckedChanged;
-                            this.textBox2.Enabled = this.button3.Enabled = false;
-                            this.checkBox5.Enabled = false;
+                            this.textBox2.Enabled = this.button3.Enabled = passwordOn;
+                            this.checkBox5.Enabled = passwordOn;
                         }
                     }
                 }
@@ -1005,8 +1007,9 @@ namespace TorviRel.OfficeAddin.Forms
                         }
                         else
                         {
+                            // The picker is enabled while the server holds an expiration.
                             this.checkBox2.CheckedChanged -= this.checkBox2_CheckedChanged;
-                            this.checkBox2.Checked = false;
+                            this.checkBox2.Checked = this.dateTimePicker1.Enabled;
                             this.checkBox2.CheckedChanged += this.checkBox2_CheckedChanged;
                         }
                     }
@@ -1110,6 +1113,8 @@ namespace TorviRel.OfficeAddin.Forms
 
                         if (share.ExpirationDate.HasValue)
                         {
+                            // A stored date already past is shown as it is.
+                            if (share.ExpirationDate.Value < this.dateTimePicker1.MinDate) this.dateTimePicker1.MinDate = share.ExpirationDate.Value;
                             this.dateTimePicker1.Value = share.ExpirationDate.Value;
                             this.dateTimePicker1.Enabled = true;
                             this.dateTimePicker1.Format = DateTimePickerFormat.Long;

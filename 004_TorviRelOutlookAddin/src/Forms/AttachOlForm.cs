@@ -112,15 +112,14 @@ namespace TorviRel.OutlookAddin.Forms
                 List<Regex> filters = new List<Regex>();
                 foreach (string filter in filterNames)
                 {
-                    string tempFilter = filter;
+                    string tempFilter = Regex.Escape(filter);
                     // Glob pattern to regex: "." becomes a literal dot, "*" any run, "?" exactly
-                    // one character. "*.exe" becomes ".*[.]{1}exe". The dot must be replaced first
-                    // or the dots produced by "*" would be escaped too. The regex is unanchored,
-                    // so a match anywhere in the name counts.
-                    tempFilter = tempFilter.Replace(".", "[.]{1}");
-                    tempFilter = tempFilter.Replace("*", ".*");
-                    tempFilter = tempFilter.Replace("?", @"[\w\W]{1}");
-                    Regex filterRegex = new Regex(tempFilter, RegexOptions.IgnoreCase);
+                    // one character, the rest literal text. "*.exe" becomes "^.*[.]{1}exe$". The
+                    // regex is anchored, so the whole name must match.
+                    tempFilter = tempFilter.Replace(@"\.", "[.]{1}");
+                    tempFilter = tempFilter.Replace(@"\*", ".*");
+                    tempFilter = tempFilter.Replace(@"\?", @"[\w\W]{1}");
+                    Regex filterRegex = new Regex("^" + tempFilter + "$", RegexOptions.IgnoreCase);
                     filters.Add(filterRegex);
                 }
                 driveShare.SetServerVersion(systemInfo.Version);
