@@ -1,3 +1,7 @@
+using Microsoft.Office.Interop.Word;
+using Microsoft.Office.Interop.PowerPoint;
+using Microsoft.Office.Interop.Excel;
+
 namespace TorviRel.OfficeAddin
 {
     using AddinExpress.MSO;
