@@ -54,7 +54,7 @@ namespace TorviRel.LibCommon
             NodeTag nodeTag = e.Node.Tag as NodeTag;
             if (nodeTag != null)
             {
-                HBFileInfo fileInfo = (HBFileInfo)nodeTag.FileInfo;
+                HBFileInfo fileInfo = nodeTag.FileInfo;
                 if (!fileInfo.IsFolder && e.Node.Checked)
                 {
                     // The event comes again for a node that stays checked; it is listed once
@@ -71,7 +71,7 @@ namespace TorviRel.LibCommon
             {
                 node.Checked = e.Node.Checked;
                 nodeTag = node.Tag as NodeTag;
-                HBFileInfo fileInfo = (HBFileInfo)nodeTag.FileInfo;
+                HBFileInfo fileInfo = nodeTag.FileInfo;
                 if (fileInfo.IsFolder)
                 {
                     if (!nodeTag.IsLoaded)
@@ -89,7 +89,7 @@ namespace TorviRel.LibCommon
             foreach (TreeNode node in e.Node.Nodes)
             {
                 NodeTag nodeTag = node.Tag as NodeTag;
-                HBFileInfo fileInfo = (HBFileInfo)nodeTag.FileInfo;
+                HBFileInfo fileInfo = nodeTag.FileInfo;
                 if (fileInfo != null)
                 {
                     if (fileInfo.IsFolder)

@@ -222,7 +222,7 @@ namespace TorviRel.OfficeAddin
                         if (result == DialogResult.OK)
                         {
                             string newfilename = form.FileName;
-                            int saveFotmat = (int)Microsoft.Office.Interop.PowerPoint.PpSaveAsFileType.ppSaveAsOpenXMLPresentation;
+                            Microsoft.Office.Interop.PowerPoint.PpSaveAsFileType saveFormat = Microsoft.Office.Interop.PowerPoint.PpSaveAsFileType.ppSaveAsOpenXMLPresentation;
                             if (pres.FullName == pres.Name)
                             {
                                 Version officeVersion = new Version(PowerPointApp.Version);
@@ -232,7 +232,7 @@ namespace TorviRel.OfficeAddin
                                 }
                                 else
                                 {
-                                    saveFotmat = (int)Microsoft.Office.Interop.PowerPoint.PpSaveAsFileType.ppSaveAsPresentation;
+                                    saveFormat = Microsoft.Office.Interop.PowerPoint.PpSaveAsFileType.ppSaveAsPresentation;
                                     newfilename += ".ppt";
                                 }
                             }
@@ -245,7 +245,7 @@ namespace TorviRel.OfficeAddin
                             string savepath = Path.Combine(PowerPointDataPath, Path.GetRandomFileName());
                             Directory.CreateDirectory(savepath);
                             string localFileFullPath = Path.Combine(savepath, newfilename);
-                            pres.SaveAs(localFileFullPath, (Microsoft.Office.Interop.PowerPoint.PpSaveAsFileType)saveFotmat, Microsoft.Office.Core.MsoTriState.msoTriStateMixed);
+                            pres.SaveAs(localFileFullPath, saveFormat, Microsoft.Office.Core.MsoTriState.msoTriStateMixed);
                             string oldLocalFile = pres.FullName;
                             string remoteFilePath = string.Format("{0}{1}", form.RemotePath, pres.Name);
                             this.UploadWithProgress(oldLocalFile, remoteFilePath);

@@ -521,8 +521,8 @@ namespace TorviRel.OutlookAddin
                 if (!File.Exists(indexPath) && File.Exists(helpZipPath))
                 {
                     var shell = new Shell();
-                    Shell32.Folder destFolder = (Shell32.Folder)shell.NameSpace(dir);
-                    Shell32.Folder srcFolder = (Shell32.Folder)shell.NameSpace(helpZipPath);
+                    Shell32.Folder destFolder = shell.NameSpace(dir);
+                    Shell32.Folder srcFolder = shell.NameSpace(helpZipPath);
                     foreach (FolderItem files in srcFolder.Items())
                     {
                         destFolder.CopyHere(files, 16);

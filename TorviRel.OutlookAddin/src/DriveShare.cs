@@ -279,8 +279,6 @@ namespace TorviRel.OutlookAddin
                 {
                     Sb.Append(result[i].ToString("x2"));
                 }
-
-                Sb.ToString();
             }
 
             return Sb.ToString();

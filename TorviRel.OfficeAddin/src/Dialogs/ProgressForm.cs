@@ -98,7 +98,7 @@ namespace TorviRel.OfficeAddin.Dialogs
                 return error.Message;
             }
             HttpWebResponse response = webException.Response as HttpWebResponse;
-            if (response != null && (int)response.StatusCode == 403)
+            if (response != null && response.StatusCode == HttpStatusCode.Forbidden)
             {
                 return LibCommon.TextResource.UploadForbidden;
             }

@@ -85,8 +85,7 @@ namespace TorviRel.OutlookAddin.Forms
             get
             {
                 List<object> tempList = new List<object>();
-                // The cast throws if CheckedFileNames is not a List<object>.
-                foreach (object path in (List<object>)this.treeView1.CheckedFileNames)
+                foreach (object path in this.treeView1.CheckedFileNames)
                 {
                     MetaAttachment metaAttachment = new MetaAttachment(path);
                     tempList.Add(metaAttachment);

@@ -242,14 +242,14 @@ namespace TorviRel.LibCloud
 
                             bytesRead = fileStream.Read(temp, 0, temp.Length);
                             requestStream.Write(temp, 0, bytesRead);
-                            Array.Clear(temp, 0, 4096);
+                            Array.Clear(temp, 0, temp.Length);
                             lastUpdated += bytesRead;
                             Int64 nowTick = DateTime.Now.Ticks;
 
                             // Progress is reported at most once per UpdateIntervalSec; one second
                             // is 10,000,000 ticks. Example: 1,048,576 of 4,194,304 bytes sent
                             // reports 0.25, rounded to four places.
-                            if ((nowTick - lastTick) > updateIntervalSec * 10000000)
+                            if ((nowTick - lastTick) > updateIntervalSec * TimeSpan.TicksPerSecond)
                             {
                                 updateProgress((float)Math.Round((decimal)((float)lastUpdated / totalData), 4));
                                 lastTick = nowTick;
@@ -320,10 +320,10 @@ namespace TorviRel.LibCloud
                 }
                 catch (SocketException e)
                 {
-                    // 10035 means the non-blocking connect is still in progress; the socket is
+                    // WouldBlock (10035) means the non-blocking connect is still in progress; the socket is
                     // polled every 50 ms until it connects or the timeout in milliseconds runs
                     // out.
-                    if (e.ErrorCode == 10035) //Connecting...
+                    if (e.ErrorCode == (int)SocketError.WouldBlock) //Connecting...
                     {
                         for (int i = 0; i < timeout; i += 50)
                         {

@@ -174,16 +174,15 @@ namespace TorviRel.LibCloud
 
         public HBResponse GetShares(string path, int shareType)
         {
-            string httpMethod = "GET".ToString();
             string query = "?path=" + Uri.EscapeDataString(path);
 
             HBResponse response = new HBResponse();
 
             // Only shareType 3 (shared links) is queried. For any other value, nothing is sent and
             // the response comes back with no status code and no Data.
-            if (shareType ==3)
+            if (shareType == Access.All)
             {
-                using (HttpWebResponse webResponse = syncHTTPRequest(getServerUrl("shared_link" + query, false), httpMethod, null, null, null))
+                using (HttpWebResponse webResponse = syncHTTPRequest(getServerUrl("shared_link" + query, false), "GET", null, null, null))
                 {
                     response.StatusCode = (int)webResponse.StatusCode;
 
@@ -269,8 +268,6 @@ namespace TorviRel.LibCloud
         /// </summary>
         private HBResponse UpdateShare(HBShare shareItem, ShareProp prop, string value)
         {
-            string httpMethod = "PUT".ToString();
-            
             UpdatePropRequest req = new UpdatePropRequest();
             switch (prop)
             {
@@ -312,7 +309,7 @@ namespace TorviRel.LibCloud
 
             HBResponse response = new HBResponse();
 
-            using (HttpWebResponse webResponse = syncHTTPRequest(getServerUrl("shares/" + shareItem.Id, false), httpMethod, null
+            using (HttpWebResponse webResponse = syncHTTPRequest(getServerUrl("shares/" + shareItem.Id, false), "PUT", null
                 , Encoding.UTF8.GetBytes(reqData),
                   null, "text/plain"))
             {
@@ -366,7 +363,7 @@ namespace TorviRel.LibCloud
         {
             HBResponse response = new HBResponse();
 
-            using (HttpWebResponse webResponse = syncHTTPRequest(getServerUrl("shares/" + shareItem.Id.ToString(), false), "DELETE", null, null, null))
+            using (HttpWebResponse webResponse = syncHTTPRequest(getServerUrl("shares/" + shareItem.Id, false), "DELETE", null, null, null))
             using (Stream stream = webResponse.GetResponseStream())
             using (StreamReader reader = new StreamReader(stream))
             {
@@ -386,7 +383,7 @@ namespace TorviRel.LibCloud
         {
             HBResponse response = new HBResponse();
             using (HttpWebResponse webResponse = 
-                syncHTTPRequest(getServerUrl("share_setting", false), "GET".ToString(), null, null, null))
+                syncHTTPRequest(getServerUrl("share_setting", false), "GET", null, null, null))
             {
                 response.StatusCode = (int)webResponse.StatusCode;
                 using (Stream stream = webResponse.GetResponseStream())
@@ -468,7 +465,7 @@ namespace TorviRel.LibCloud
             StringBuilder reqData = new StringBuilder();
             reqData.AppendLine("{");
             reqData.AppendLine("\"path\":" + JsonConvert.ToString(path) + ",");
-            reqData.AppendLine("\"shareType\":" + shareType.ToString().ToLower() + ",");
+            reqData.AppendLine("\"shareType\":" + shareType + ",");
             if (logType == 0)
             {
                 reqData.AppendLine("\"logType\":\"local\",");
@@ -477,7 +474,7 @@ namespace TorviRel.LibCloud
             {
                 reqData.AppendLine("\"logType\":\"remote\",");
             }
-            reqData.AppendLine("\"permissions\":" + permissions.ToString().ToLower() + ",");
+            reqData.AppendLine("\"permissions\":" + permissions + ",");
             if (pass == null)
             {
                 // The password travels in the "shareWith" field. That is why a "shareWith" error

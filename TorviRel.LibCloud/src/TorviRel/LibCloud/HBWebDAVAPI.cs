@@ -305,7 +305,7 @@ namespace TorviRel.LibCloud
 			// The PUT is only sent after a HEAD returns 200; otherwise the login response is
 			// returned as is.
 			var res = Login();
-			if (((HBResponse)res).StatusCode != 200)
+			if (res.StatusCode != 200)
 				return res;
 
 			var url = getServerUrl(remoteFilePath, false);
@@ -366,7 +366,7 @@ namespace TorviRel.LibCloud
 								
 								totalDownloadedByte += currentDataLength;
 								currentTicks = DateTime.Now.Ticks;
-								if (totalLength > 0 && currentTicks - lastUpdateProgressTicks > updateIntervalSec * 10000000)
+								if (totalLength > 0 && currentTicks - lastUpdateProgressTicks > updateIntervalSec * TimeSpan.TicksPerSecond)
 								{
 									// The fraction is rounded to four places, e.g. 1,234,567 of
 									// 10,000,000 bytes gives 0.1235.
