@@ -127,7 +127,7 @@ namespace TorviRel.LibCommon
             ThreadPool.QueueUserWorkItem(new WaitCallback(ReadDirProc), defaultPath);
         }
 
-        private delegate void AddTreeNodesDel(List<TreeNode> nodes, TreeNode parent, bool isExpend);
+        private delegate void AddTreeNodesDel(List<TreeNode> nodes, TreeNode parent, bool isExpand);
 
         public void AddFolder(string remotePath)
         {
@@ -224,10 +224,10 @@ namespace TorviRel.LibCommon
                 List<TreeNode> nodes = ReadDir(filePath, 0);
 
                 TreeNode[] parentNodes = this.Nodes.Find(filePath, true);
-                bool isExpend = false;// expand parent node, set to true when at the top
+                bool isExpand = false;// expand parent node, set to true when at the top
                 if (filePath == "/")
                 {
-                    isExpend = true;
+                    isExpand = true;
                 }
                 // Just copy all the nodes and children to ui thread ReadDir
                 if (parentNodes.Length > 0)
@@ -244,7 +244,7 @@ namespace TorviRel.LibCommon
                         // Inter-thread communication, add the datasets
                         try
                         {
-                            this.Invoke(new AddTreeNodesDel(AddTreeNodes), new object[] { nodes, parentNode, isExpend });
+                            this.Invoke(new AddTreeNodesDel(AddTreeNodes), new object[] { nodes, parentNode, isExpand });
                         }
                         catch (InvalidOperationException) {}
                     }
@@ -407,7 +407,7 @@ namespace TorviRel.LibCommon
         /// </summary>
         /// <param name="nodes">A list of nodes to be added in a parent node</param>
         /// <param name="parent"></param>
-        private void AddTreeNodes(List<TreeNode> nodes, TreeNode parent, bool isExpend)
+        private void AddTreeNodes(List<TreeNode> nodes, TreeNode parent, bool isExpand)
         {
             this.BeginUpdate();
             foreach (TreeNode node in nodes)
@@ -424,15 +424,15 @@ namespace TorviRel.LibCommon
                 }
             }
             // Expand the parent node if requested
-            if (isExpend)
+            if (isExpand)
             {
                 parent.Expand();
             }
             this.EndUpdate();
         }
 
-        private delegate void AddTreeNodeDel(TreeNode node, TreeNode parent, bool isExpend, bool isSelect);
-        private void AddTreeNode(TreeNode node, TreeNode parent, bool isExpend, bool isSelect)
+        private delegate void AddTreeNodeDel(TreeNode node, TreeNode parent, bool isExpand, bool isSelect);
+        private void AddTreeNode(TreeNode node, TreeNode parent, bool isExpand, bool isSelect)
         {
             this.BeginUpdate();
             // Check if there's already existing nodes
@@ -446,7 +446,7 @@ namespace TorviRel.LibCommon
                 }
             }
             // Expand the parent node if requested
-            if (isExpend)
+            if (isExpand)
             {
                 parent.Expand();
             }

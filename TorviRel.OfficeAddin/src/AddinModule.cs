@@ -929,15 +929,15 @@ namespace TorviRel.OfficeAddin
             TorviRel.OfficeAddin.Properties.Settings config = (TorviRel.OfficeAddin.Properties.Settings)AddinModule.CurrentInstance.ReadFromSharedConfig();
             if (config.IsWelcome)
             {
-                base.SendMessage(AddinModule.WELCOME_MESSGAE, IntPtr.Zero, IntPtr.Zero);
+                base.SendMessage(AddinModule.WELCOME_MESSAGE, IntPtr.Zero, IntPtr.Zero);
             }
         }
 
-        public static int WELCOME_MESSGAE = 0x0400 + 1;          // WM_USER + 1
+        public static int WELCOME_MESSAGE = 0x0400 + 1;          // WM_USER + 1
 
         private void AddinModule_OnSendMessage(object sender, ADXSendMessageEventArgs e)
         {
-            if (e.Message == AddinModule.WELCOME_MESSGAE)
+            if (e.Message == AddinModule.WELCOME_MESSAGE)
             {
                 Form form = new WelcomeForm();
                 form.StartPosition = FormStartPosition.CenterScreen;

@@ -35,7 +35,7 @@ namespace TorviRel.OutlookAddin
     {
         #region Non-Designer property
         public static string BEFORE_SIGNATURE_MARK = @"<div id=""#OUTLOOK-ADDIN-ATTACHMENTS"">";
-        public static int WELCOME_MESSGAE = 1025;
+        public static int WELCOME_MESSAGE = 1025;
 
         private OutlookItemEventsClass1 outlookItemEvents1;
         private OutlookItemsEventsClass1 outlookItemsEvents1;
@@ -719,12 +719,12 @@ namespace TorviRel.OutlookAddin
 
             Thread.Sleep(1000);
 
-            this.SendMessage(WELCOME_MESSGAE, IntPtr.Zero, IntPtr.Zero);
+            this.SendMessage(WELCOME_MESSAGE, IntPtr.Zero, IntPtr.Zero);
         }
 
         private void AddinModule_OnSendMessage(object sender, AddinExpress.MSO.ADXSendMessageEventArgs e)
         {
-            if (e.Message == WELCOME_MESSGAE)
+            if (e.Message == WELCOME_MESSAGE)
             {
                 Form form = new WelcomeForm();
                 this.SetWindowStartPosition(form);
@@ -874,10 +874,10 @@ namespace TorviRel.OutlookAddin
                 }
             }
 
-            string helpDic = Path.Combine(dir, @"Responsive_HTML5");
-            if (Directory.Exists(helpDic))
+            string helpDir = Path.Combine(dir, @"Responsive_HTML5");
+            if (Directory.Exists(helpDir))
             {
-                Directory.Delete(helpDic, true);
+                Directory.Delete(helpDir, true);
             }
         }
 

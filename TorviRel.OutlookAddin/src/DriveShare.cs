@@ -195,13 +195,13 @@ namespace TorviRel.OutlookAddin
             var oldCulture = TextResource.Culture;
             if (setting.IsUseEnglish) TextResource.Culture = new System.Globalization.CultureInfo("en");
             var row = "<tr><td><a href='{5}'>{0}</a><td>{1}<td data-password='{3}' data-send='{7}'>{2}<td>{4}<td>{6}\n";
-            string exprireDateStr = TextResource.NoLimit;
+            string expireDateStr = TextResource.NoLimit;
             if (expirationDate != null)
             {
-                exprireDateStr = expirationDate.ToString();
+                expireDateStr = expirationDate.ToString();
                 // "UTC" is put in front of the last six characters, which are the offset such as
                 // "+02:00", so "... 23:59:59 +02:00" becomes "... 23:59:59 UTC+02:00".
-                exprireDateStr = exprireDateStr.Insert(exprireDateStr.Length - 6, "UTC");
+                expireDateStr = expireDateStr.Insert(expireDateStr.Length - 6, "UTC");
             }
 #region Apply linkmeta
             string passwordInput = string.Empty;
@@ -224,15 +224,15 @@ namespace TorviRel.OutlookAddin
             {
                 maxDownloadNumber = maxDownload.ToString();
             }
-            var versionToShowDownloadLimt = new Version(2, 5);
+            var versionToShowDownloadLimit = new Version(2, 5);
             // Servers below 2.5 are shown as having no download limit, even when a limit was
             // requested.
-            if (serverVersion < versionToShowDownloadLimt)
+            if (serverVersion < versionToShowDownloadLimit)
             {
                 maxDownloadNumber = TextResource.NoLimit;
             }
             // share is null when the response had no HBShare data, and this line then throws.
-            row = string.Format(row, fileName, LibCommon.Util.GetFileSizeString(fileSize), passwordTips, passwordInput, exprireDateStr, share.Url, maxDownloadNumber, isSendPassword);
+            row = string.Format(row, fileName, LibCommon.Util.GetFileSizeString(fileSize), passwordTips, passwordInput, expireDateStr, share.Url, maxDownloadNumber, isSendPassword);
 #endregion
             TextResource.Culture = oldCulture;
             return row;

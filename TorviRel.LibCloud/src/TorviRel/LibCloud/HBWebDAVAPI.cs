@@ -217,7 +217,7 @@ namespace TorviRel.LibCloud
 		{
 			// getServerUrl builds from BasePath, so it is swapped to reach the app endpoint and
 			// put back afterwards.
-			var orign_base = this.BasePath; // change basepath temporarily...
+			var originalBasePath = this.BasePath; // change basepath temporarily...
 			BasePath = "index.php/apps/hb_api/libcloud/";
 			try
 			{
@@ -255,14 +255,14 @@ namespace TorviRel.LibCloud
 			}
 			finally
 			{
-				BasePath = orign_base; // reset base path, also when the request fails
+				BasePath = originalBasePath; // reset base path, also when the request fails
 			}
 			return res;
 		}
 
 		private HBResponse GetFilenameFilter(HBResponse res)
 		{
-			var orign_base = this.BasePath; // change basepath temporarily...
+			var originalBasePath = this.BasePath; // change basepath temporarily...
 			BasePath = "index.php/apps/hb_api";
 			var url = getServerUrl("system/filename-filter", false);
 			
@@ -294,7 +294,7 @@ namespace TorviRel.LibCloud
 			}
 			finally
 			{
-				BasePath = orign_base; // reset base path, also when the request fails
+				BasePath = originalBasePath; // reset base path, also when the request fails
 			}
 			return res;
 		}
