@@ -14,7 +14,7 @@ using Xunit;
 
 namespace TorviRel.Tests
 {
-    public class LibraryJobTests
+    public class LibraryTests
     {
         private static string TempFile(string text)
         {
